@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PipeGame : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

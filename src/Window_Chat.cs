@@ -1,0 +1,316 @@
+using System;
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class Window_Chat : WindowBase
+{
+	public Image m_MaskImage;
+
+	public Image[] m_ChImages;
+
+	public Text[] m_ChNameTexts;
+
+	public Text m_ContentText;
+
+	public RectTransform m_CursorTrans;
+
+	public RectTransform[] m_ChNameBgTrans;
+
+	public Image m_ContentBg;
+
+	public Image m_Content;
+
+	public Mask m_Mask;
+
+	public Image m_ImageMask;
+
+	public Sprite[] m_ChSprites;
+
+	private string[] m_ChNames;
+
+	private Sprite m_DefaultMaskSprite;
+
+	private float m_PerWordSpeed = 0.05f;
+
+	private string m_ParagraphId;
+
+	private string[] m_TextsId;
+
+	private int m_NowIndex;
+
+	private bool m_IsTypeWord;
+
+	private bool m_IsBegin;
+
+	private bool m_IsSave;
+
+	private int m_LastSide;
+
+	private static Action m_FinishedCallBack;
+
+	private static Action m_ChatFinishedCallBack;
+
+	public override void Init(WindowName Name)
+	{
+		base.Init(Name);
+		m_CursorTrans.DOAnchorPosY(-50f, 0.5f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo)
+			.SetAutoKill(false)
+			.Pause();
+		m_MaskImage.rectTransform.sizeDelta = UIRoot.Instance.m_FullScreenSize;
+		m_ChNames = new string[]
+		{
+		    LanguageManager.Instance.GetText("4001"),
+		    LanguageManager.Instance.GetText("4002")
+		};
+		m_DefaultMaskSprite = m_MaskImage.sprite;
+	}
+
+	public static bool StartChat(string ParagraphId, bool isSave = true)
+	{
+		if (GameDataManager.GetOpreationData("WatchChat" + ParagraphId))
+		{
+			if (m_FinishedCallBack != null)
+			{
+				m_FinishedCallBack();
+				m_FinishedCallBack = null;
+			}
+			return false;
+		}
+		string[] array;
+		bool num = GameDataManager.m_ChatParagraphDic.TryGetValue(ParagraphId, out array);
+		if (!num)
+		{
+			Debug.LogWarning("没有对应的聊天内容");
+		}
+		if (!num)
+		{
+			return false;
+		}
+		Window_Chat window_Chat = WindowManager.Instance.OpenWindow<Window_Chat>(WindowName.Window_Chat);
+		window_Chat.m_MaskImage.sprite = window_Chat.m_DefaultMaskSprite;
+		window_Chat.m_MaskImage.color = new Color(0f, 0f, 0f, 0.4f);
+		window_Chat.StartChat(ParagraphId, array, isSave);
+		((Component)window_Chat.m_ContentBg).gameObject.transform.localPosition = new Vector3(-64f, -213.1f, 0f);
+		window_Chat.m_Content.rectTransform.sizeDelta = new Vector2(1006.3f, 214f);
+		window_Chat.m_ImageMask.Visiable();
+		window_Chat.m_Mask.enabled = true;
+		return true;
+	}
+
+	public static void SetCenter()
+	{
+		Window_Chat window_Chat = WindowManager.Instance.OpenWindow<Window_Chat>(WindowName.Window_Chat);
+		((Component)window_Chat.m_ContentBg).gameObject.transform.localPosition = new Vector3(0f, -213.1f, 0f);
+		window_Chat.m_Content.rectTransform.sizeDelta = new Vector2(1400f, 214f);
+		window_Chat.m_ImageMask.InVisiable();
+		window_Chat.m_Mask.enabled = false;
+	}
+
+	public static bool ChargeStartChat(string ParagraphId, bool IsSave = true)
+	{
+		if (GameDataManager.GetOpreationData("WatchChat" + ParagraphId))
+		{
+			return false;
+		}
+		string[] array;
+		bool num = GameDataManager.m_ChatParagraphDic.TryGetValue(ParagraphId, out array);
+		if (!num)
+		{
+			return false;
+		}
+		Window_Chat window_Chat = WindowManager.Instance.OpenWindow<Window_Chat>(WindowName.Window_Chat);
+		window_Chat.m_MaskImage.sprite = window_Chat.m_DefaultMaskSprite;
+		window_Chat.m_MaskImage.color = new Color(0f, 0f, 0f, 0.4f);
+		window_Chat.StartChat(ParagraphId, array, IsSave);
+		return true;
+	}
+
+	public static bool ChargeStartChat(string ParagraphId, Sprite BgSprite, bool IsSave = true)
+	{
+		if (GameDataManager.GetOpreationData("WatchChat" + ParagraphId))
+		{
+			return false;
+		}
+		string[] array;
+		bool num = GameDataManager.m_ChatParagraphDic.TryGetValue(ParagraphId, out array);
+		if (!num)
+		{
+			return false;
+		}
+		Window_Chat window_Chat = WindowManager.Instance.OpenWindow<Window_Chat>(WindowName.Window_Chat);
+		window_Chat.m_MaskImage.sprite = BgSprite;
+		window_Chat.m_MaskImage.color = Color.white;
+		window_Chat.StartChat(ParagraphId, array, IsSave);
+		return true;
+	}
+
+	public static void SetFinishCallBack(Action FinishedCallBack)
+	{
+		if (m_FinishedCallBack == null)
+		{
+			m_FinishedCallBack = FinishedCallBack;
+		}
+		else
+		{
+			m_FinishedCallBack = (Action)Delegate.Combine(m_FinishedCallBack, FinishedCallBack);
+		}
+	}
+
+	public static void SetChatFinishCallBack(Action ChatFinishedCallBack)
+	{
+		if (m_ChatFinishedCallBack == null)
+		{
+			m_ChatFinishedCallBack = ChatFinishedCallBack;
+		}
+		else
+		{
+			m_ChatFinishedCallBack = (Action)Delegate.Combine(m_ChatFinishedCallBack, ChatFinishedCallBack);
+		}
+	}
+
+	private void StartChat(string ParagraphId, string[] ChatTextsId, bool IsSave)
+	{
+		m_ParagraphId = ParagraphId;
+		m_TextsId = ChatTextsId;
+		m_IsSave = IsSave;
+		m_NowIndex = 0;
+		m_LastSide = 1;
+		StartCoroutine(DelayStart());
+	}
+
+	private void SetContentText()
+	{
+		if (GameDataManager.m_ChatManDic == null)
+		{
+			Close();
+			return;
+		}
+		int num = GameDataManager.m_ChatManDic[m_TextsId[m_NowIndex]];
+		num -= 4001;
+		m_ChNames[0] = LanguageManager.Instance.GetText("4001");
+		m_ChNames[1] = LanguageManager.Instance.GetText("4002");
+		string text = m_ChNames[num];
+		string text2 = LanguageManager.Instance.GetText(m_TextsId[m_NowIndex]);
+		int num2 = int.Parse(m_ParagraphId);
+		if (num2 > 5008 && num2 != 5023 && num2 != 5025 && num2 != 5024 && num2 != 5031 && num2 != 5032)
+		{
+			m_ChImages[0].sprite = m_ChSprites[1];
+			m_ChImages[0].SetNativeSize();
+		}
+		else
+		{
+			m_ChImages[0].sprite = m_ChSprites[0];
+			m_ChImages[0].SetNativeSize();
+		}
+		if (num == 0)
+		{
+			float a = m_ChImages[num + 1].color.a;
+			if (!(a >= -1E-45f && a <= 1.401298E-45f))
+			{
+				m_ChImages[num + 1].color = Color.grey;
+			}
+			m_ChNameTexts[num + 1].text = string.Empty;
+			m_ChNameBgTrans[num + 1].DOSizeDelta(new Vector2(0f, 62f), 0.25f);
+		}
+		else if (num == 1)
+		{
+			float a2 = m_ChImages[num - 1].color.a;
+			if (!(a2 >= -1E-45f && a2 <= 1.401298E-45f))
+			{
+				m_ChImages[num - 1].color = Color.grey;
+			}
+			m_ChNameTexts[num - 1].text = string.Empty;
+			m_ChNameBgTrans[num - 1].DOSizeDelta(new Vector2(0f, 62f), 0.25f);
+		}
+		if (m_ChNameTexts[num].text != m_ChNames[num])
+		{
+			m_ChNameTexts[num].text = m_ChNames[num];
+			m_ChNameBgTrans[num].DOSizeDelta(new Vector2(m_ChNameTexts[num].preferredWidth + 60f, m_ChNameBgTrans[num].sizeDelta.y), 0.25f);
+		}
+		m_ChImages[num].color = Color.white;
+		m_ContentText.text = string.Empty;
+		m_ContentText.DOText(text2, m_PerWordSpeed * (float)text2.Length).OnComplete(delegate
+		{
+			m_IsTypeWord = false;
+		});
+		m_IsTypeWord = true;
+		m_NowIndex++;
+	}
+
+	public override void Open()
+	{
+		base.Open();
+		Debug.Log("Window_Chat Open");
+	}
+
+	public override void Close()
+	{
+		if (m_IsSave)
+		{
+			GameDataManager.SaveOperationData("WatchChat" + m_ParagraphId);
+		}
+		m_IsBegin = false;
+		m_CursorTrans.DOPause();
+		for (int i = 0; i < m_ChImages.Length; i++)
+		{
+			m_ChImages[i].color = Color.clear;
+		}
+		Text contentText = m_ContentText;
+		string text = (m_ChNameTexts[1].text = (m_ChNameTexts[0].text = string.Empty));
+		contentText.text = text;
+		m_ChNameBgTrans[1].sizeDelta = (m_ChNameBgTrans[0].sizeDelta = new Vector2(0f, m_ChNameBgTrans[1].sizeDelta.y));
+		for (int j = 0; j < m_ChNameBgTrans.Length; j++)
+		{
+			m_ChNameBgTrans[j].DOKill();
+		}
+		if (m_FinishedCallBack != null)
+		{
+			m_FinishedCallBack();
+			m_FinishedCallBack = null;
+		}
+		base.Close();
+	}
+
+	public void Btn_ContentClick()
+	{
+		if (m_IsBegin)
+		{
+			if (m_IsTypeWord)
+			{
+				m_ContentText.DOComplete();
+				SoundManager.Instance.PlayEffect(SoundName.button, 1);
+			}
+			else
+			{
+				if (m_NowIndex >= m_TextsId.Length)
+				{
+					if (m_ChatFinishedCallBack == null)
+					{
+						Close();
+					}
+					else
+					{
+						m_ChatFinishedCallBack();
+						m_ChatFinishedCallBack = null;
+					}
+				}
+				else
+				{
+					SetContentText();
+				}
+				SoundManager.Instance.PlayEffect(SoundName.button, 1);
+			}
+		}
+	}
+
+	private IEnumerator DelayStart()
+	{
+		m_CursorTrans.DOPlayForward();
+		yield return 1;
+		SetContentText();
+		m_IsBegin = true;
+	}
+}
