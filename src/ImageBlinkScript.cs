@@ -3,12 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
-public class BlinkInfo
-{
-    public Color[] colors = new Color[5];
-    public string key;
-}
-
 public class ImageBlinkScript : MonoBehaviour
 {
 

@@ -127,14 +127,14 @@ public abstract class LockBase : BagPopBase
             {
                 MissionManager.Instance.ClosePop();
                 if (m_EventTrigger != null && m_EventTrigger.m_CallBackEvent != null)
-                    m_EventTrigger.m_CallBackEvent();
+                    m_EventTrigger.m_CallBackEvent.Invoke();
                 SoundManager.Instance.PlayEffect(m_CompleteSound, 1);
             });
         }
         else
         {
             if (m_EventTrigger != null && m_EventTrigger.m_CallBackEvent != null)
-                m_EventTrigger.m_CallBackEvent();
+                m_EventTrigger.m_CallBackEvent.Invoke();
         }
 
         WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).HideSkipBtn();

@@ -12,7 +12,7 @@ public class LockJigsawBase : LockBase
 
     public override void Init(params string[] paramter)
     {
-
+        m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
         for (int i = 0; i < m_Parts.Length; i++)
         {
             m_Parts[i].Init();

@@ -64,7 +64,7 @@ public class OperationCallBack : OperationBase
         {
             if (m_EventOtherAction.m_CallBackEvent != null)
             {
-                m_EventOtherAction.m_CallBackEvent();
+                m_EventOtherAction.m_CallBackEvent.Invoke();
             }
         }
     }

@@ -39,7 +39,7 @@ public class PopBase : MonoBehaviour
             MissionManager.Instance.OpenPop(this);
             OpenShowChat();
             if (m_OpenCallBack != null)
-                m_OpenCallBack.m_CallBackEvent();
+                m_OpenCallBack.m_CallBackEvent.Invoke();
         }
     }
 
@@ -51,7 +51,7 @@ public class PopBase : MonoBehaviour
             Window_Chat.SetFinishCallBack(delegate ()
             {
                 if (m_OpenChatInfo.m_CompleteCallBack != null)
-                    m_OpenChatInfo.m_CompleteCallBack.m_CallBackEvent();
+                    m_OpenChatInfo.m_CompleteCallBack.m_CallBackEvent.Invoke();
             });
         }
     }
@@ -64,7 +64,7 @@ public class PopBase : MonoBehaviour
             Window_Chat.SetFinishCallBack(delegate ()
             {
                 if (m_CompleteChatInfo.m_CompleteCallBack != null)
-                    m_CompleteChatInfo.m_CompleteCallBack.m_CallBackEvent();
+                    m_CompleteChatInfo.m_CompleteCallBack.m_CallBackEvent.Invoke();
             });
         }
     }

@@ -104,7 +104,7 @@ public class PopBoxPassword : PopBase
 
         if(m_EventTrigger!=null && m_EventTrigger.m_CallBackEvent!=null)
         {
-            m_EventTrigger.m_CallBackEvent();
+            m_EventTrigger.m_CallBackEvent.Invoke();
         }
     }
 

@@ -286,7 +286,7 @@ public class UIRoot : MonoBehaviour
     /// <summary>
     /// 隐藏通用黑屏
     /// </summary>
-    public void HideBlack(bool RightNow, TweenCallback FinishCallBack = null)
+    public void HideBlack(bool RightNow = false, TweenCallback FinishCallBack = null)
     {
         m_CloseLoadingTweener.Complete();
         m_LoadingBg.raycastTarget = false;

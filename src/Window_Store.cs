@@ -31,7 +31,7 @@ public class Window_Store : WindowBase
             if (m_TimeLeft > 0)
             {
                 TimeSpan span = new TimeSpan(0, 0, 0, time);
-                m_TimeText.text = String.Format("{0:hh:mm:ss}", span);
+                m_TimeText.text = String.Format("{0:hh\\:mm\\:ss}", span);
             }
             else
             {

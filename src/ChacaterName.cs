@@ -1,0 +1,6 @@
+/// <summary>
+/// 角色名
+/// </summary>
+public enum ChacaterName
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 图片文字ID
+/// </summary>
+public enum SpriteTextId
+{
+}

@@ -1,0 +1,95 @@
+// Stand-in for UnityEngine.Networking.UnityWebRequest: real asynchronous GETs over HttpClient (honours HTTP_PROXY).
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine.Networking
+{
+    public class DownloadHandler
+    {
+        public string text { get; internal set; }
+    }
+
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        internal UnityWebRequest m_Request;
+
+        /// <summary>Polled by coroutines on the main thread; the request's outcome is taken over there.</summary>
+        public override bool isDone
+        {
+            get
+            {
+                if (!m_IsDone && m_Request.Poll())
+                    SetDone();
+                return m_IsDone;
+            }
+        }
+    }
+
+    public class UnityWebRequest : IDisposable
+    {
+        static HttpClient s_Client;
+        Task<(string text, string error)> m_Task;
+
+        public UnityWebRequest(string url) { this.url = url; }
+
+        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri) { downloadHandler = new DownloadHandler() }; }
+
+        public string url { get; set; }
+        public DownloadHandler downloadHandler { get; set; }
+        public string error { get; private set; }
+        public bool isDone { get; private set; }
+
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            m_Task = Fetch(url);
+            return new UnityWebRequestAsyncOperation { m_Request = this };
+        }
+
+        internal bool Poll()
+        {
+            if (!isDone && m_Task != null && m_Task.IsCompleted)
+            {
+                (string text, string err) = m_Task.Result;
+                error = err;
+                if (downloadHandler != null)
+                    downloadHandler.text = text ?? "";
+                isDone = true;
+            }
+            return isDone;
+        }
+
+        public void Dispose() { }
+
+        static HttpClient Client()
+        {
+            if (s_Client == null)
+            {
+                HttpClientHandler handler = new HttpClientHandler();
+                string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
+                if (!string.IsNullOrEmpty(proxy))
+                {
+                    handler.Proxy = new WebProxy(proxy, true);
+                    handler.UseProxy = true;
+                }
+                s_Client = new HttpClient(handler);
+            }
+            return s_Client;
+        }
+
+        static async Task<(string, string)> Fetch(string url)
+        {
+            try
+            {
+                using HttpResponseMessage response = await Client().GetAsync(url);
+                string body = await response.Content.ReadAsStringAsync();
+                return (body, response.IsSuccessStatusCode ? null : "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase);
+            }
+            catch (Exception e)
+            {
+                return (null, e is TaskCanceledException ? "Request timeout" : "Cannot connect to destination host");
+            }
+        }
+    }
+}

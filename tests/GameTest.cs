@@ -1,0 +1,55 @@
+// Shared set-up: one engine, so tests run one at a time; each test gets a fresh scene and save folder.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    readonly StringWriter m_Out = new StringWriter();
+    readonly TextWriter m_OldOut = Console.Out;
+
+    protected GameTest()
+    {
+        Player.Reset();
+        Player.SetDataPaths(Path.Combine(AppContext.BaseDirectory, "Assets"), SaveDir);
+        GameDataManager.ServerBackInfo = GameDataManager.IsShowAd = false;
+        Console.SetOut(m_Out);
+        // GDTAdsMgr makes its object once per process (static constructor); a fresh scene needs it again.
+        RuntimeHelpers.RunClassConstructor(typeof(GDTAdsMgr).TypeHandle);
+        FieldInfo instance = typeof(GDTAdsMgr).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static);
+        if ((GDTAdsMgr)instance.GetValue(null) == null)
+            instance.SetValue(null, new GameObject("GDTAdsMgr").AddComponent<GDTAdsMgr>());
+    }
+
+    /// <summary>Starts the game as the Player does and lets it settle.</summary>
+    protected void Boot(float seconds = 1)
+    {
+        new GameObject("GameManager").AddComponent<GameManager>();
+        Player.Wait(seconds);
+    }
+
+    protected string Show(string path = null) { return Player.Show(path); }
+
+    protected void Click(string path, float wait = 0.1f)
+    {
+        Assert.True(Player.Click(path), "not clickable: " + path);
+        Player.Wait(wait);
+    }
+
+    /// <summary>What the game printed to stdout (audio, links, analytics) since the test began.</summary>
+    protected string Printed { get { return m_Out.ToString(); } }
+
+    public void Dispose()
+    {
+        Player.Reset();
+        Console.SetOut(m_OldOut);
+        try { Directory.Delete(SaveDir, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+    }
+}
