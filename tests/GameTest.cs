@@ -35,6 +35,26 @@ public abstract class GameTest : IDisposable
         Player.Wait(seconds);
     }
 
+    /// <summary>
+    /// Plays on the shipped assets with level layouts laid over them: prefab files from tests/layouts
+    /// (a mission or pop holding the components under test) go into the prefabs bundle, as a level would.
+    /// </summary>
+    protected void UseLayouts(params string[] files)
+    {
+        string data = Path.Combine(SaveDir, "Data");
+        string shipped = Path.Combine(AppContext.BaseDirectory, "Assets");
+        foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(data, Path.GetRelativePath(shipped, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        foreach (string file in files)
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "layouts", file),
+                Path.Combine(data, "StreamingAssets", "AssetBundles", "Android", "prefabs", file), true);
+        Player.SetDataPaths(data, SaveDir);
+    }
+
     protected string Show(string path = null) { return Player.Show(path); }
 
     protected void Click(string path, float wait = 0.1f)
