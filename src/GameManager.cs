@@ -76,7 +76,20 @@ public class GameManager : MonoBehaviour
             GameDataManager.ServerTime = info.time;
             GameDataManager.IsShowAd = info.showad == 1;
             GameDataManager.ServerBackInfo = true;
+            if (GameDataManager.IsShowAd)
+                WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).m_MoreGameTrigger.enabled = true;
         }
+    }
+
+    /// <summary>
+    /// 切回游戏时 不在购买中则暂停并打开暂停界面(方形banner)
+    /// </summary>
+    void OnApplicationPause(bool Pause)
+    {
+        if (Pause || IAPManager.Instance.m_IsPurchasing)
+            return;
+        GameTimeScale(0);
+        AdManager.Instance.ShowRectBanner();
     }
 
     /// <summary>
@@ -113,10 +126,10 @@ public class GameManager : MonoBehaviour
     {
         if (MissionManager.Instance.m_MissionNow != null)
             MissionManager.Instance.CloseMissionNow();
-        UIRoot.Instance.m_Guide.gameObject.SetActive(false);
         WindowManager.Instance.CloseWindow(WindowName.Window_Common);
         WindowManager.Instance.CloseWindow(WindowName.Window_Bag);
         WindowManager.Instance.CloseWindow(WindowName.Window_Chat);
+        UIRoot.Instance.m_Guide.gameObject.SetActive(false);
         WindowManager.Instance.OpenWindow<Window_Start>(WindowName.Window_Start);
     }
 

@@ -22,7 +22,7 @@ public class LockChessMoveBase : LockBase
             if (m_Key[i] == -1 || m_Key[i] == 0) continue;
             int row = m_Key[i] / m_ColCount;
             int col = m_Key[i] % m_ColCount;
-            m_MoveTrans[j++].anchoredPosition = new Vector2(row * m_Distance.x, col * m_Distance.y) + m_RegionPos;
+            m_MoveTrans[j++].anchoredPosition = new Vector2(col * m_Distance.x, -row * m_Distance.y) + m_RegionPos;
         }
     }
 

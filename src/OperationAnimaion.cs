@@ -67,7 +67,7 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
                      }));
                     break;
                 case AnimType.PunchRotate:
-                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOPunchRotation(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time, m_AnimInfos[i].m_Vibrato)).OnComplete(() =>
+                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOPunchRotation(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time, m_AnimInfos[i].m_Vibrato).OnComplete(() =>
                    {
                        if (m_AnimInfos[index].m_CallBack != null)
                        {
@@ -75,10 +75,10 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
                        }
                        index++;
                        Debug.Log("Tweener PunchRotate OnComplete");
-                   });
+                   }));
                     break;
                 case AnimType.Rotate:
-                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DORotate(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time)).OnComplete(() =>
+                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DORotate(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time).OnComplete(() =>
                     {
                         if (m_AnimInfos[index].m_CallBack != null)
                         {
@@ -87,10 +87,10 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
                         }
                         index++;
                         Debug.Log("Tweener Rotate OnComplete");
-                    });
+                    }));
                     break;
                 case AnimType.Jump:
-                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOLocalJump(m_AnimInfos[i].m_Value, 50, 1, m_AnimInfos[i].m_Time)).OnComplete(() =>
+                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOLocalJump(m_AnimInfos[i].m_Value, 50, 1, m_AnimInfos[i].m_Time).OnComplete(() =>
                    {
                        if (m_AnimInfos[index].m_CallBack != null)
                        {
@@ -98,11 +98,11 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
                        }
                        index++;
                        Debug.Log("Tweener Jump OnComplete");
-                   });
+                   }));
                     break;
                 case AnimType.Fade:
                     // Fade uses only m_Value.z as the target alpha.
-                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Image.DOFade(m_AnimInfos[i].m_Value.z, m_AnimInfos[i].m_Time)).OnComplete(() =>
+                    m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Image.DOFade(m_AnimInfos[i].m_Value.z, m_AnimInfos[i].m_Time).OnComplete(() =>
                     {
                         if (m_AnimInfos[index].m_CallBack != null)
                         {
@@ -111,7 +111,7 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
                         }
                         index++;
                         Debug.Log("Tweener Fade OnComplete");
-                    });
+                    }));
                     break;
                 default:
                     break;

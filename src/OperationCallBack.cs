@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 using DG.Tweening;
 using UnityEngine.UI;
 
-public class OperationCallBack : OperationBase
+public class OperationCallBack : OperationBase, IPointerClickHandler
 {
     public EventTrigger m_EventOtherAction;
     public Image m_GemImage;

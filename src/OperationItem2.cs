@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 using DG.Tweening;
 using UnityEngine.UI;
 
-public class OperationItem2 : OperationBase
+public class OperationItem2 : OperationBase, IPointerClickHandler
 {
     public Image m_TipImage;
     public ChatInfo m_FristTouchChatInfo;

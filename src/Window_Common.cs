@@ -135,10 +135,12 @@ public class Window_Common : WindowBase
     public void RefreshName(MissionBase Mission)
     {
         m_MissionNameID = ((MissionName)((int)Mission.m_MissionName + 121)).ToString();
+        RefreshLanguageText();
     }
 
     public void RefreshLanguageText()
     {
+        m_MissionNameText.SetText(m_MissionNameID);
     }
 
     public void ShowSkipBtn(int SkipNum, System.Action SkipCallBack)

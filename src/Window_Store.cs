@@ -28,7 +28,7 @@ public class Window_Store : WindowBase
         if (m_ProductPromotion && m_ProductPromotion.activeInHierarchy)
         {
             int time = (int)(m_TimeLeft - Time.realtimeSinceStartup);
-            if (m_TimeLeft > 0)
+            if (time > 0)
             {
                 TimeSpan span = new TimeSpan(0, 0, 0, time);
                 m_TimeText.text = String.Format("{0:hh\\:mm\\:ss}", span);

@@ -24,8 +24,7 @@ public class BootTests : GameTest
         GameDataManager.LoadMissionData(2);
         GameDataManager.SaveOperationData("door");
         GameDataManager.SaveGetBagData("M1Key");
-        Player.Reset();
-        Boot();
+        Reboot();
         GameDataManager.LoadMissionData(2);
         Assert.Equal(7, GameDataManager.Gold);
         Assert.True(GameDataManager.GetOpreationData("door"));

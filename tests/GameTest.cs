@@ -20,12 +20,28 @@ public abstract class GameTest : IDisposable
         Player.Reset();
         Player.SetDataPaths(Path.Combine(AppContext.BaseDirectory, "Assets"), SaveDir);
         GameDataManager.ServerBackInfo = GameDataManager.IsShowAd = false;
+        GameDataManager.ServerTime = 0;
+        // The ad-time request goes to a closed local port unless a test starts the server.
+        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:9");
         Console.SetOut(m_Out);
-        // GDTAdsMgr makes its object once per process (static constructor); a fresh scene needs it again.
+        NewProcessObjects();
+    }
+
+    /// <summary>GDTAdsMgr makes its object once per process (static constructor); a fresh scene needs it again.</summary>
+    static void NewProcessObjects()
+    {
         RuntimeHelpers.RunClassConstructor(typeof(GDTAdsMgr).TypeHandle);
         FieldInfo instance = typeof(GDTAdsMgr).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static);
         if ((GDTAdsMgr)instance.GetValue(null) == null)
             instance.SetValue(null, new GameObject("GDTAdsMgr").AddComponent<GDTAdsMgr>());
+    }
+
+    /// <summary>Quits and starts the game again on the same saves, as a player relaunching it.</summary>
+    protected void Reboot(float seconds = 1)
+    {
+        Player.Reset();
+        NewProcessObjects();
+        Boot(seconds);
     }
 
     /// <summary>Starts the game as the Player does and lets it settle.</summary>
@@ -38,6 +54,7 @@ public abstract class GameTest : IDisposable
     /// <summary>
     /// Plays on the shipped assets with level layouts laid over them: prefab files from tests/layouts
     /// (a mission or pop holding the components under test) go into the prefabs bundle, as a level would.
+    /// A layout's file name is the prefab it lays: "Shell/Mission2.json" lays prefabs/Mission2.
     /// </summary>
     protected void UseLayouts(params string[] files)
     {
@@ -51,7 +68,7 @@ public abstract class GameTest : IDisposable
         }
         foreach (string file in files)
             File.Copy(Path.Combine(AppContext.BaseDirectory, "layouts", file),
-                Path.Combine(data, "StreamingAssets", "AssetBundles", "Android", "prefabs", file), true);
+                Path.Combine(data, "StreamingAssets", "AssetBundles", "Android", "prefabs", Path.GetFileName(file)), true);
         Player.SetDataPaths(data, SaveDir);
     }
 

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,11 +21,24 @@ namespace UnityStandIn
 
         public static void Frame() { Engine.Frame(); }
 
-        /// <summary>Runs frames for the given seconds of real (unscaled) time.</summary>
-        public static void Wait(float seconds)
+        /// <summary>Runs frames for the given seconds of unscaled time; paced as a device runs them when realTime.</summary>
+        public static void Wait(float seconds, bool realTime = false)
         {
             int frames = Math.Max(1, (int)Math.Ceiling(seconds * 30 - 1e-3));
-            for (int i = 0; i < frames; i++) Frame();
+            for (int i = 0; i < frames; i++)
+            {
+                if (realTime) Thread.Sleep(33);
+                Frame();
+            }
+        }
+
+        /// <summary>The app goes to the background and comes back: OnApplicationPause(true), then (false), on the active behaviours.</summary>
+        public static void PauseAndResume()
+        {
+            foreach (bool paused in new[] { true, false })
+                foreach (Behaviour b in Engine.s_Behaviours.ToArray())
+                    if (!b.m_Destroyed && b.gameObject.activeInHierarchy)
+                        Engine.FindMethod(b.GetType(), "OnApplicationPause", 1)?.Invoke(b, new object[] { paused });
         }
 
         /// <summary>Destroys every object (their OnDisable/OnDestroy run) and restarts time.</summary>
@@ -98,7 +112,7 @@ namespace UnityStandIn
             foreach (Transform child in t.m_Children.ToArray()) ShowTree(sb, child, depth + 1);
         }
 
-        /// <summary>Reads typed commands (click, drag, wait, show, quit) until quit or the end of input.</summary>
+        /// <summary>Reads typed commands (click, drag, wait, pause, show, quit) until quit or the end of input.</summary>
         public static void Run(TextReader input, TextWriter output)
         {
             string line;
@@ -118,7 +132,8 @@ namespace UnityStandIn
             string cmd = w[0].ToLowerInvariant();
             string path = cmd == "drag" ? string.Join(" ", w.Skip(1).Take(w.Length - 3)) : string.Join(" ", w.Skip(1));
             if (cmd == "show") output.Write(Show(w.Length > 1 ? path : null));
-            else if (cmd == "wait" && w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s)) Wait(s);
+            else if (cmd == "wait" && w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s)) Wait(s, true);
+            else if (cmd == "pause" && w.Length == 1) { PauseAndResume(); Settle(); }
             else if (cmd == "click" && w.Length > 1)
             {
                 if (Find(path) == null) output.WriteLine("no object: " + path);

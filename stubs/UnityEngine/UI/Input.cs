@@ -122,6 +122,7 @@ namespace UnityStandIn
             PointerEventData data = Press(go);
             Execute<IPointerUpHandler>(GetEventHandler<IPointerUpHandler>(go), h => h.OnPointerUp(data));
             Execute<IPointerClickHandler>(GetEventHandler<IPointerClickHandler>(go), h => h.OnPointerClick(data));
+            Exit(go, data);
             return true;
         }
 
@@ -147,7 +148,14 @@ namespace UnityStandIn
             if (under != null)
                 Execute<IDropHandler>(GetEventHandler<IDropHandler>(under), h => h.OnDrop(data));
             Execute<IPointerUpHandler>(GetEventHandler<IPointerUpHandler>(go), h => h.OnPointerUp(data));
+            Exit(go, data);
             return true;
+        }
+
+        /// <summary>A touch that lifts leaves what it touched, as the input module does for touches.</summary>
+        static void Exit(GameObject go, PointerEventData data)
+        {
+            Execute<IPointerExitHandler>(GetEventHandler<IPointerExitHandler>(go), h => h.OnPointerExit(data));
         }
 
         static bool TakesRaycasts(GameObject go)
@@ -167,6 +175,7 @@ namespace UnityStandIn
             PointerEventData data = new PointerEventData(EventSystem.current) { position = position, pressPosition = position, pointerEnter = go };
             data.pointerCurrentRaycast = new RaycastResult { gameObject = go, screenPosition = position };
             data.pointerPress = GetEventHandler<IPointerDownHandler>(go) ?? GetEventHandler<IPointerClickHandler>(go);
+            Execute<IPointerEnterHandler>(GetEventHandler<IPointerEnterHandler>(go), h => h.OnPointerEnter(data));
             Execute<IPointerDownHandler>(GetEventHandler<IPointerDownHandler>(go), h => h.OnPointerDown(data));
             return data;
         }

@@ -29,7 +29,6 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest : IDisposable
     {
-        static HttpClient s_Client;
         Task<(string text, string error)> m_Task;
 
         public UnityWebRequest(string url) { this.url = url; }
@@ -62,27 +61,23 @@ namespace UnityEngine.Networking
 
         public void Dispose() { }
 
+        /// <summary>A client for one request, through HTTP_PROXY as it is set at the time of the request.</summary>
         static HttpClient Client()
         {
-            if (s_Client == null)
-            {
-                HttpClientHandler handler = new HttpClientHandler();
-                string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
-                if (!string.IsNullOrEmpty(proxy))
-                {
-                    handler.Proxy = new WebProxy(proxy, true);
-                    handler.UseProxy = true;
-                }
-                s_Client = new HttpClient(handler);
-            }
-            return s_Client;
+            HttpClientHandler handler = new HttpClientHandler();
+            string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
+            handler.UseProxy = !string.IsNullOrEmpty(proxy);
+            if (handler.UseProxy)
+                handler.Proxy = new WebProxy(proxy, true);
+            return new HttpClient(handler);
         }
 
         static async Task<(string, string)> Fetch(string url)
         {
             try
             {
-                using HttpResponseMessage response = await Client().GetAsync(url);
+                using HttpClient client = Client();
+                using HttpResponseMessage response = await client.GetAsync(url);
                 string body = await response.Content.ReadAsStringAsync();
                 return (body, response.IsSuccessStatusCode ? null : "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase);
             }
