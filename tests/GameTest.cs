@@ -52,23 +52,22 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Plays on the shipped assets with level layouts laid over them: prefab files from tests/layouts
-    /// (a mission or pop holding the components under test) go into the prefabs bundle, as a level would.
-    /// A layout's file name is the prefab it lays: "Shell/Mission2.json" lays prefabs/Mission2.
+    /// Plays on the shipped assets with a level layout laid over them, as a level would: a prefab file from
+    /// tests/layouts (a mission or pop holding the components under test) laid as the named prefab.
     /// </summary>
-    protected void UseLayouts(params string[] files)
+    protected void UseLayout(string file, string prefab)
     {
         string data = Path.Combine(SaveDir, "Data");
         string shipped = Path.Combine(AppContext.BaseDirectory, "Assets");
-        foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
-        {
-            string copy = Path.Combine(data, Path.GetRelativePath(shipped, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(copy));
-            File.Copy(file, copy);
-        }
-        foreach (string file in files)
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "layouts", file),
-                Path.Combine(data, "StreamingAssets", "AssetBundles", "Android", "prefabs", Path.GetFileName(file)), true);
+        if (!Directory.Exists(data))
+            foreach (string asset in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(data, Path.GetRelativePath(shipped, asset));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(asset, copy);
+            }
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "layouts", file),
+            Path.Combine(data, "StreamingAssets", "AssetBundles", "Android", "prefabs", prefab + ".json"), true);
         Player.SetDataPaths(data, SaveDir);
     }
 

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 
-/// <summary>LevelTest (PuzzleTests.cs) with the bag at hand: items given, selected by a click, looked up.</summary>
+/// <summary>LevelTest with the bag at hand: items given, selected by a click, looked up.</summary>
 public abstract class BagLevelTest : LevelTest
 {
     protected Window_Bag Bag { get { return WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag); } }

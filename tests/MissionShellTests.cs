@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
@@ -24,9 +23,8 @@ public class MissionShellTests : GameTest
     /// <summary>Plays the second mission as the level layout ShellMission (panel, pop with a lock, items).</summary>
     void StartShell()
     {
-        UseLayouts("ShellBagPop.json");
-        File.Copy(Path.Combine(AppContext.BaseDirectory, "layouts", "ShellMission.json"),
-            Path.Combine(SaveDir, "Data", "StreamingAssets", "AssetBundles", "Android", "prefabs", "Mission2.json"), true);
+        UseLayout("ShellBagPop.json", "ShellBagPop");
+        UseLayout("ShellMission.json", "Mission2");
         Boot();
         SelectMission();
     }
@@ -196,11 +194,7 @@ public class MissionShellTests : GameTest
         Assert.Contains("Pick [sprite=Pick a=0]", Show("Mission2"));
         Assert.True(Bag.hasItemByName("M2Chain2"));
 
-        Player.Reset();
-        // A new process would make the ad object again in GDTAdsMgr's static constructor.
-        typeof(GDTAdsMgr).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static)
-            .SetValue(null, new GameObject("GDTAdsMgr").AddComponent<GDTAdsMgr>());
-        Boot();
+        Reboot();
         SelectMission();
         Assert.Contains("Pick [sprite=Pick a=0]", Show("Mission2"));
         Assert.Contains("Door [sprite=Door a=1 ray]", Show("Mission2"));

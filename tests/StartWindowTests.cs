@@ -180,9 +180,7 @@ public class StartWindowTests : GameTest
 
     void BootInMission2()
     {
-        UseLayouts();
-        File.Copy(Path.Combine(System.AppContext.BaseDirectory, "layouts", "StartMission2.json"),
-            Path.Combine(SaveDir, "Data", "StreamingAssets", "AssetBundles", "Android", "prefabs", "Mission2.json"), true);
+        UseLayout("StartMission2.json", "Mission2");
         Boot();
         Set("PrefaceOver", "Mission1Finish");
         Click("Btn_OpenMissionPanel");
