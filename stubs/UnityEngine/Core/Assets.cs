@@ -80,7 +80,6 @@ namespace UnityEngine
     public class AssetBundleManifest : Object
     {
         internal string[] m_Bundles = new string[0];
-        public string[] GetAllAssetBundles() { return (string[])m_Bundles.Clone(); }
     }
 
     public class AssetBundleCreateRequest : AsyncOperation
@@ -199,6 +198,5 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
         public Shader shader { get; set; }
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
-        public Texture GetTexture(string name) { return m_Textures.TryGetValue(name, out Texture t) ? t : null; }
     }
 }

@@ -262,13 +262,12 @@ namespace UnityEngine
     {
         const double k_Step = 1.0 / 30;
         static double s_Time, s_Unscaled;
-        static float s_Delta, s_UnscaledDelta;
+        static float s_Delta;
         static float s_TimeScale = 1;
 
         public static float time { get { return (float)s_Time; } }
         internal static double timeAsDouble { get { return s_Time; } }
         public static float deltaTime { get { return s_Delta; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDelta; } }
         public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Math.Max(0, value); } }
@@ -276,7 +275,6 @@ namespace UnityEngine
         internal static void Advance()
         {
             frameCount++;
-            s_UnscaledDelta = (float)k_Step;
             s_Delta = (float)(k_Step * s_TimeScale);
             s_Unscaled += k_Step;
             s_Time += k_Step * s_TimeScale;
@@ -284,7 +282,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_Time = s_Unscaled = 0;
-            s_Delta = s_UnscaledDelta = 0;
+            s_Delta = 0;
             s_TimeScale = 1;
             frameCount = 0;
         }
