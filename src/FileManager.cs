@@ -13,7 +13,6 @@ public static class FileManager
 
     public static void SaveFile(string FileName, string Text)
     {
-        Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(GetPath(FileName), Text);
     }
 

@@ -52,8 +52,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator GetServerInfo()
     {
-        SystemLanguage language = Application.systemLanguage;
-        bool chinese = language == SystemLanguage.Chinese || language == SystemLanguage.ChineseSimplified || language == SystemLanguage.ChineseTraditional;
+        // 系统语言为中文(1)时用国内地址
+        bool chinese = LanguageManager.Instance.GetNowLanguage() == 1;
         using (UnityWebRequest request = UnityWebRequest.Get(chinese ? AppConst.AdUrlCN : AppConst.AdUrl))
         {
             yield return request.SendWebRequest();

@@ -81,7 +81,7 @@ namespace DG.Tweening
     {
         public static T Play<T>(this T t) where T : Tween
         {
-            if (t.Usable && (t.m_Backwards ? t.m_Position > 0 || t.m_Complete : !t.m_Complete)) t.SetPlaying();
+            if (t.Usable) t.Resume();
             return t;
         }
 

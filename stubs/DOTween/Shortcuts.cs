@@ -13,6 +13,22 @@ namespace DG.Tweening
         static Vector2 Lerp(Vector2 a, Vector2 b, float e, bool snap = false) { return new Vector2(Lerp(a.x, b.x, e, snap), Lerp(a.y, b.y, e, snap)); }
         static Vector3 Lerp(Vector3 a, Vector3 b, float e, bool snap = false) { return new Vector3(Lerp(a.x, b.x, e, snap), Lerp(a.y, b.y, e, snap), Lerp(a.z, b.z, e, snap)); }
 
+        /// <summary>Tweens one axis (0 x, 1 y) of a vector property, leaving the others as they are each frame.</summary>
+        static Tweener Axis(Component target, int axis, float endValue, float duration, bool snapping, Func<Vector3> get, Action<Vector3> set)
+        {
+            return Tweener.Create(target, duration, () =>
+            {
+                float s = axis == 0 ? get().x : get().y;
+                return e =>
+                {
+                    Vector3 v = get();
+                    if (axis == 0) v.x = Lerp(s, endValue, e, snapping);
+                    else v.y = Lerp(s, endValue, e, snapping);
+                    set(v);
+                };
+            });
+        }
+
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             return Tweener.Create(target, duration, () =>
@@ -50,20 +66,12 @@ namespace DG.Tweening
 
         public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
         {
-            return Tweener.Create(target, duration, () =>
-            {
-                float s = target.anchoredPosition.x;
-                return e => { Vector2 p = target.anchoredPosition; p.x = Lerp(s, endValue, e, snapping); target.anchoredPosition = p; };
-            });
+            return Axis(target, 0, endValue, duration, snapping, () => target.anchoredPosition, v => target.anchoredPosition = v);
         }
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
         {
-            return Tweener.Create(target, duration, () =>
-            {
-                float s = target.anchoredPosition.y;
-                return e => { Vector2 p = target.anchoredPosition; p.y = Lerp(s, endValue, e, snapping); target.anchoredPosition = p; };
-            });
+            return Axis(target, 1, endValue, duration, snapping, () => target.anchoredPosition, v => target.anchoredPosition = v);
         }
 
         public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
@@ -83,20 +91,12 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Tweener.Create(target, duration, () =>
-            {
-                float s = target.localPosition.x;
-                return e => { Vector3 p = target.localPosition; p.x = Lerp(s, endValue, e, snapping); target.localPosition = p; };
-            });
+            return Axis(target, 0, endValue, duration, snapping, () => target.localPosition, v => target.localPosition = v);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Tweener.Create(target, duration, () =>
-            {
-                float s = target.localPosition.y;
-                return e => { Vector3 p = target.localPosition; p.y = Lerp(s, endValue, e, snapping); target.localPosition = p; };
-            });
+            return Axis(target, 1, endValue, duration, snapping, () => target.localPosition, v => target.localPosition = v);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -106,20 +106,12 @@ namespace DG.Tweening
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
-            return Tweener.Create(target, duration, () =>
-            {
-                float s = target.localScale.x;
-                return e => { Vector3 v = target.localScale; v.x = Lerp(s, endValue, e); target.localScale = v; };
-            });
+            return Axis(target, 0, endValue, duration, false, () => target.localScale, v => target.localScale = v);
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return Tweener.Create(target, duration, () =>
-            {
-                float s = target.localScale.y;
-                return e => { Vector3 v = target.localScale; v.y = Lerp(s, endValue, e); target.localScale = v; };
-            });
+            return Axis(target, 1, endValue, duration, false, () => target.localScale, v => target.localScale = v);
         }
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)

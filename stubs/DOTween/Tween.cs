@@ -130,18 +130,24 @@ namespace DG.Tweening
             Fire(m_OnPause);
         }
 
+        /// <summary>Plays on in the current direction, unless already at that direction's end.</summary>
+        internal void Resume()
+        {
+            if (m_Backwards ? m_Position > 0 || m_Complete : !m_Complete) SetPlaying();
+        }
+
         public void PlayForward()
         {
             if (!Usable) return;
             m_Backwards = false;
-            if (!m_Complete) SetPlaying();
+            Resume();
         }
 
         public void PlayBackwards()
         {
             if (!Usable) return;
             m_Backwards = true;
-            if (m_Position > 0 || m_Complete) SetPlaying();
+            Resume();
         }
 
         public void Restart(bool includeDelay = true, float changeDelayTo = -1)

@@ -8,7 +8,7 @@ namespace GoogleMobileAds.Api
         public static void Initialize(string appId) { }
     }
 
-    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+    public enum AdPosition { Bottom, Center }
 
     public class AdSize
     {

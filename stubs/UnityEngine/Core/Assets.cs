@@ -1,4 +1,4 @@
-// Stand-in for the engine's assets: AssetBundle (a folder of files), TextAsset, Sprite, Texture2D, AudioClip, Material, Shader.
+// Stand-in for the engine's assets: AssetBundle (a folder of files), TextAsset, Sprite, Texture2D, AudioClip, Material.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,7 +61,7 @@ namespace UnityEngine
             if (file == null) return null;
             string ext = Path.GetExtension(file);
             bool prefab = ext == ".json" && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type));
-            string kind = prefab ? "prefab" : ext == ".png" || ext == ".jpg" ? (type == typeof(Sprite) ? "sprite" : typeof(Texture).IsAssignableFrom(type) ? "texture" : "sprite") : ext;
+            string kind = prefab ? "prefab" : ext == ".png" || ext == ".jpg" ? (typeof(Texture).IsAssignableFrom(type) ? "texture" : "sprite") : ext;
             string key = file + "|" + kind;
             if (!s_Cache.TryGetValue(key, out Object asset) || !asset)
             {
@@ -187,16 +187,9 @@ namespace UnityEngine
         public float length { get { return m_Length; } }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
     public class Material : Object
     {
         readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-        public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
-        public Shader shader { get; set; }
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
     }
 }

@@ -23,14 +23,6 @@ namespace UnityEngine
             internal PendingInvoke(MonoBehaviour owner, string method, double time) { m_Owner = owner; m_Method = method; m_Time = time; }
         }
 
-        internal static bool NeedsRectTransform(Type t)
-        {
-            if (t == typeof(RectTransform)) return true;
-            foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-                if (r.m_Type0 == typeof(RectTransform) || r.m_Type1 == typeof(RectTransform)) return true;
-            return false;
-        }
-
         internal static MethodInfo FindMethod(Type type, string name, int args)
         {
             if (s_Methods.TryGetValue((type, name, args), out MethodInfo m)) return m;

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -53,8 +53,7 @@ namespace UnityEngine
         {
             this.name = name;
             m_IsAsset = Engine.s_CreatingAssets;
-            bool rect = components.Any(Engine.NeedsRectTransform);
-            m_Transform = rect ? new RectTransform() : new Transform();
+            m_Transform = new Transform();
             m_Transform.Attach(this);
             m_Components.Add(m_Transform);
             if (!m_IsAsset) Engine.s_Roots.Add(this);
@@ -80,12 +79,10 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
-            if (type == typeof(Transform)) return m_Transform;
-            if (type == typeof(RectTransform) && m_Transform is RectTransform) return m_Transform;
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return AddComponentRaw(type);
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type req in new[] { r.m_Type0, r.m_Type1 })
                     if (req != null && GetComponent(req) == null) AddComponent(req);
-            if (type == typeof(RectTransform)) { ReplaceTransform(new RectTransform()); return m_Transform; }
             Component c = AddComponentRaw(type);
             Serialization.SetDefaults(c);
             if (!m_IsAsset && activeInHierarchy) Engine.Wake(c);

@@ -134,20 +134,20 @@ namespace UnityStandIn
             if (cmd == "show") output.Write(Show(w.Length > 1 ? path : null));
             else if (cmd == "wait" && w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s)) Wait(s, true);
             else if (cmd == "pause" && w.Length == 1) { PauseAndResume(); Settle(); }
-            else if (cmd == "click" && w.Length > 1)
-            {
-                if (Find(path) == null) output.WriteLine("no object: " + path);
-                else if (!Click(path)) output.WriteLine("not clickable: " + path);
-                Settle();
-            }
+            else if (cmd == "click" && w.Length > 1) Touch(output, path, "not clickable: ", Pointer.Click);
             else if (cmd == "drag" && w.Length > 3 && float.TryParse(w[w.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)
                 && float.TryParse(w[w.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy))
-            {
-                if (Find(path) == null) output.WriteLine("no object: " + path);
-                else if (!Drag(path, dx, dy)) output.WriteLine("not draggable: " + path);
-                Settle();
-            }
+                Touch(output, path, "not draggable: ", go => Pointer.Drag(go, new Vector2(dx, dy)));
             else output.WriteLine("unknown command: " + line);
+        }
+
+        /// <summary>Finds the object once, touches it, reports a missing or refusing object, and lets the frames settle.</summary>
+        static void Touch(TextWriter output, string path, string refused, Func<GameObject, bool> touch)
+        {
+            GameObject go = Find(path);
+            if (go == null) output.WriteLine("no object: " + path);
+            else if (!touch(go)) output.WriteLine(refused + path);
+            Settle();
         }
 
         static void Settle() { for (int i = 0; i < 3; i++) Frame(); }

@@ -150,18 +150,13 @@ namespace UnityEngine
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
         };
 
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            object obj = Activator.CreateInstance(type, true);
-            FromJsonOverwrite(json, obj);
-            return obj;
-        }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            Serialization.SetDefaults(objectToOverwrite);
-            if (!string.IsNullOrEmpty(json)) JsonConvert.PopulateObject(json, objectToOverwrite, s_Settings);
-            Serialization.SetDefaults(objectToOverwrite);
+            object obj = Activator.CreateInstance(typeof(T), true);
+            try { if (!string.IsNullOrEmpty(json)) JsonConvert.PopulateObject(json, obj, s_Settings); }
+            catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
+            Serialization.SetDefaults(obj);
+            return (T)obj;
         }
         public static string ToJson(object obj, bool prettyPrint = false)
         {

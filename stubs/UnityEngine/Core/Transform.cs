@@ -145,12 +145,11 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         Vector2 m_SizeDelta = new Vector2(100, 100);
-        Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         internal override void CopyPlacement(Transform o)
         {
             base.CopyPlacement(o);
-            if (o is RectTransform r) { m_SizeDelta = r.m_SizeDelta; m_Pivot = r.m_Pivot; }
+            if (o is RectTransform r) m_SizeDelta = r.m_SizeDelta;
         }
 
         public Vector2 anchoredPosition
@@ -159,7 +158,7 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-        public Rect rect { get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); } }
+        /// <summary>Centred on the pivot, which stays in the middle.</summary>
+        public Rect rect { get { return new Rect(-m_SizeDelta.x / 2, -m_SizeDelta.y / 2, m_SizeDelta.x, m_SizeDelta.y); } }
     }
 }

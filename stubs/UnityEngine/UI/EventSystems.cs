@@ -40,11 +40,7 @@ namespace UnityEngine.EventSystems
         public int pointerId = -1;
         public Vector2 position;
         public Vector2 delta;
-        public Vector2 pressPosition;
         public GameObject pointerEnter;
-        public GameObject pointerPress;
-        public GameObject pointerDrag;
-        public RaycastResult pointerCurrentRaycast;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
@@ -52,9 +48,6 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public BaseRaycaster module;
-        public int index;
-        public Vector2 screenPosition;
     }
 
     public abstract class BaseRaycaster : UIBehaviour

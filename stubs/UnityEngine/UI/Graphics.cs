@@ -11,7 +11,6 @@ namespace UnityEngine.UI
     {
         static Material s_DefaultMaterial;
 
-        [SerializeField] protected Material m_Material;
         [SerializeField] Color m_Color = Color.white;
         [SerializeField] bool m_RaycastTarget = true;
 
@@ -19,12 +18,8 @@ namespace UnityEngine.UI
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
-        /// <summary>The material set on this graphic, else the shared default UI material.</summary>
-        public virtual Material material
-        {
-            get { return m_Material != null ? m_Material : s_DefaultMaterial ??= new Material(Shader.Find("UI/Default")); }
-            set { m_Material = value; }
-        }
+        /// <summary>The shared default UI material (no graphic here sets its own).</summary>
+        public Material material { get { return s_DefaultMaterial ??= new Material { name = "Default UI Material" }; } }
 
         internal bool ContainsScreenPoint(Vector2 screenPoint)
         {
@@ -156,7 +151,7 @@ namespace UnityEngine.UI
             {
                 Graphic graphic = graphics[i];
                 if (graphic.enabled && graphic.raycastTarget && graphic.ContainsScreenPoint(eventData.position))
-                    resultAppendList.Add(new RaycastResult { gameObject = graphic.gameObject, module = this, index = resultAppendList.Count, screenPosition = eventData.position });
+                    resultAppendList.Add(new RaycastResult { gameObject = graphic.gameObject });
             }
         }
     }

@@ -133,7 +133,6 @@ namespace UnityStandIn
                 return false;
             GameObject dragged = GetEventHandler<IDragHandler>(go);
             PointerEventData data = Press(go);
-            data.pointerDrag = dragged;
             Execute<IInitializePotentialDragHandler>(dragged, h => h.OnInitializePotentialDrag(data));
             Execute<IBeginDragHandler>(dragged, h => h.OnBeginDrag(data));
             for (int i = 0; i < DragSteps; i++)
@@ -172,9 +171,7 @@ namespace UnityStandIn
         {
             Vector2 position = RectTransformUtility.WorldToScreen(go.transform.position);
             Input.Press(position);
-            PointerEventData data = new PointerEventData(EventSystem.current) { position = position, pressPosition = position, pointerEnter = go };
-            data.pointerCurrentRaycast = new RaycastResult { gameObject = go, screenPosition = position };
-            data.pointerPress = GetEventHandler<IPointerDownHandler>(go) ?? GetEventHandler<IPointerClickHandler>(go);
+            PointerEventData data = new PointerEventData(EventSystem.current) { position = position, pointerEnter = go };
             Execute<IPointerEnterHandler>(GetEventHandler<IPointerEnterHandler>(go), h => h.OnPointerEnter(data));
             Execute<IPointerDownHandler>(GetEventHandler<IPointerDownHandler>(go), h => h.OnPointerDown(data));
             return data;

@@ -29,34 +29,33 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest : IDisposable
     {
+        readonly string m_Url;
         Task<(string text, string error)> m_Task;
+        bool m_Done;
 
-        public UnityWebRequest(string url) { this.url = url; }
+        UnityWebRequest(string url) { m_Url = url; }
 
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri) { downloadHandler = new DownloadHandler() }; }
+        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri); }
 
-        public string url { get; set; }
-        public DownloadHandler downloadHandler { get; set; }
+        public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public string error { get; private set; }
-        public bool isDone { get; private set; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            m_Task = Fetch(url);
+            m_Task = Fetch(m_Url);
             return new UnityWebRequestAsyncOperation { m_Request = this };
         }
 
         internal bool Poll()
         {
-            if (!isDone && m_Task != null && m_Task.IsCompleted)
+            if (!m_Done && m_Task != null && m_Task.IsCompleted)
             {
                 (string text, string err) = m_Task.Result;
                 error = err;
-                if (downloadHandler != null)
-                    downloadHandler.text = text ?? "";
-                isDone = true;
+                downloadHandler.text = text ?? "";
+                m_Done = true;
             }
-            return isDone;
+            return m_Done;
         }
 
         public void Dispose() { }
