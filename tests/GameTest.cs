@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
         GameDataManager.ServerTime = 0;
         // The ad-time request goes to a closed local port unless a test starts the server.
         Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:9");
+        Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
         Console.SetOut(m_Out);
         NewProcessObjects();
     }
