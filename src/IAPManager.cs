@@ -97,6 +97,7 @@ public class IAPManager : IStoreListener
         //苹果恢复购买
         m_extensions.GetExtension<IAppleExtensions>().RestoreTransactions((result) =>
         {
+            CoroutineManager.Instance.RemoveCoroutine("PurchaseFailed");
             if (result)
             {
                 UIRoot.Instance.ShowFloatingText(TextID.RestoreSuccess, true);

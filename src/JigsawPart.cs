@@ -25,9 +25,9 @@ public class JigsawPart : DragBase
         base.Init();
         // 与LockJigsawBase.Btn_SetPart保存的键相同
         if (GameDataManager.GetOpreationData("Set" + m_Lock.gameObject.name + this))
-            m_Trigger.Visiable();
+            m_Trigger.Visiable(true);
         else
-            m_Trigger.InVisiable();
+            m_Trigger.InVisiable(false);
         if (GameDataManager.GetOpreationData(m_Lock.m_OpreationName))
             Snap();
     }

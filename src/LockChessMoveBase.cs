@@ -17,12 +17,12 @@ public class LockChessMoveBase : LockBase
     protected override void OpenInit()
     {
         base.OpenInit();
-        for (int i = 0, j = 0; i < m_Key.Length; i++)
+        for (int i = 0; i < m_Key.Length; i++)
         {
             if (m_Key[i] == -1 || m_Key[i] == 0) continue;
-            int row = m_Key[i] / m_ColCount;
-            int col = m_Key[i] % m_ColCount;
-            m_MoveTrans[j++].anchoredPosition = new Vector2(col * m_Distance.x, -row * m_Distance.y) + m_RegionPos;
+            int row = i / m_ColCount;
+            int col = i % m_ColCount;
+            m_MoveTrans[m_Key[i] - 1].anchoredPosition = new Vector2(col * m_Distance.x, -row * m_Distance.y) + m_RegionPos;
         }
     }
 

@@ -28,7 +28,7 @@ public class LockJigsawBase : LockBase
             int temp1 = int.Parse(m_Bag.m_SelectedItem.m_Info.m_ItemName.Replace(m_PartName, string.Empty)) - 1;
             GameDataManager.SaveOperationData("Set" + gameObject.name + m_Parts[temp1]);
             m_Bag.UseItem(true);
-            m_Parts[temp1].m_Trigger.Show();
+            m_Parts[temp1].m_Trigger.Show(true);
             m_Parts[temp1].m_trans.SetAsLastSibling();
         }
     }

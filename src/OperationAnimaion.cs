@@ -28,7 +28,7 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
     protected Sequence m_Tweener;
     /// <summary>
     /// Advanced by each step's completion callback, which reads m_AnimInfos[index] rather than its
-    /// own loop position; nothing here resets it.
+    /// own loop position; each forward play starts it from 0.
     /// </summary>
     private int index = 0;
     public override void Init()
@@ -214,6 +214,7 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
             }
             else
             {
+                index = 0;
                 m_Tweener.PlayForward();
             }
             SoundManager.Instance.PlayEffect(this.m_StartSound);

@@ -1,8 +1,8 @@
 /*
  * A reversible item swap on click. When the required item is selected, or none is needed, the
- * unused state gives the m_GetItemNames items, removes the m_DeleteItemNames items, shows an
- * image, plays the tween forward with a sound and hides the gem. The used state reverses the swap,
- * sets the value back to 0 and plays the tween backwards.
+ * unused state shows an image, plays the tween forward with a sound and hides the gem; the tween's
+ * completion gives the m_GetItemNames items and removes the m_DeleteItemNames items. The used state
+ * reverses the swap, sets the value back to 0 and plays the tween backwards.
  */
 using DG.Tweening;
 using UnityEngine;
@@ -46,15 +46,6 @@ public class OperationAnimaion2 : OperationAnimaion
         }
         else
         {
-            for (int i = 0; i < m_GetItemNames.Length; i++)
-            {
-                wb.GetItem(GameDataManager.GetItemInfo(m_GetItemNames[i]), true, true);
-            }
-            for (int i = 0; i < m_DeleteItemNames.Length; i++)
-            {
-                wb.DeleteItem(m_DeleteItemNames[i]);
-            }
-
             m_BeforeShowAnimImage.Show();
             m_Tweener.PlayForward();
             SoundManager.Instance.PlayEffect(m_StartSound);

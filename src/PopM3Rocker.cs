@@ -77,6 +77,10 @@ public class PopM3Rocker: PopBase,UnityEngine.EventSystems.IPointerDownHandler,U
     protected void CloseInit()
     {
         m_MyKey = new int[m_Key.Length];
+        for (int i = 0; i < m_MyKey.Length; i++)
+        {
+            m_MyKey[i] = -1;
+        }
         for (int i = 0; i < m_Triggers.Length; i++)
         {
             // Local copy so each listener keeps its own index instead of the loop variable's final

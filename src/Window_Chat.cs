@@ -74,8 +74,9 @@ public class Window_Chat : WindowBase
 		{
 			if (m_FinishedCallBack != null)
 			{
-				m_FinishedCallBack();
+				Action finishedCallBack = m_FinishedCallBack;
 				m_FinishedCallBack = null;
+				finishedCallBack();
 			}
 			return false;
 		}
@@ -268,8 +269,9 @@ public class Window_Chat : WindowBase
 		}
 		if (m_FinishedCallBack != null)
 		{
-			m_FinishedCallBack();
+			Action finishedCallBack = m_FinishedCallBack;
 			m_FinishedCallBack = null;
+			finishedCallBack();
 		}
 		base.Close();
 	}

@@ -53,7 +53,7 @@ public class LockTests : BagLevelTest
         GameDataManager.Gold = 10;
         string[][] plays = { new[] { "Sudoku", "011", "01" }, new[] { "Rotate", "011", "1" }, new[] { "Slider", "0", "0" },
             new[] { "Select", "01", "12" }, new[] { "Bell", "000", "102" }, new[] { "Move", "0", "0" }, new[] { "Sprite", "0", "0" },
-            new[] { "Self", "0", "0" }, new[] { "Other", "11", "01" }, new[] { "Text", "00", "0" }, new[] { "Chess", "2", "10" },
+            new[] { "Self", "0", "0" }, new[] { "Other", "11", "01" }, new[] { "Text", "00", "0" }, new[] { "Chess", "0", "12" },
             new[] { "Puzzle", "02", "0201" } };
         Play(plays);
         Reopen();
@@ -64,7 +64,7 @@ public class LockTests : BagLevelTest
         }
         Assert.Contains("T1 [sprite=S2", Show("Sudoku"));
         Assert.Contains("Digit \"3\"", Show("Text"));
-        Assert.Equal(new Vector2(50, 0), Get<RectTransform>("Chess/P1").anchoredPosition);
+        Assert.Equal(new Vector2(50, 0), Get<RectTransform>("Chess/P2").anchoredPosition);
         Assert.Equal(new Vector2(20, 0), Get<RectTransform>("Move/Bar").anchoredPosition);
         Assert.Equal(60, Get<RectTransform>("Slider/Roll").anchoredPosition.y);
         Assert.Equal(90, Get<RectTransform>("Rotate/T1").localEulerAngles.z, 1);
@@ -95,6 +95,7 @@ public class LockTests : BagLevelTest
         Assert.True(Saved("Hanoi") && Active("Hanoi/C1/D0"));
 
         Click("OpenJig");
+        Assert.False(Player.Drag("Jig/J0", 200, 0));
         Select("M4Gem1");
         Click("Jig/Board", 1.1f);
         Assert.True(Alpha("Jig/J0") == 1 && Saved("SetJigJ0 (JigsawPart)"));

@@ -77,6 +77,9 @@ public class MissionShellTests : GameTest
 
         BackToStart();
         Assert.True(WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).m_HelpImage.gameObject.activeSelf);
+        GameDataManager.SaveOperationData("GetM1Key");
+        Click("Btn_OpenMissionPanel", 0.5f);
+        Assert.Equal(new Vector2(551f, 261.8f), Get<RectTransform>("Guide/Highlight").anchoredPosition);
     }
 
     [Fact]
@@ -174,7 +177,7 @@ public class MissionShellTests : GameTest
         Assert.Contains("a=0]", Show("BottomBanner"));
 
         ClickItem("M3GunPart");
-        ClickItem("M3Bullet");
+        Click("BagItem[4]");
         ClickItem("M3Skeleton");
         Click("CSIcon", 1.5f);
         Assert.Equal(new[] { "M1Key", "M1Note", "M2Chain", "M2Chain2", "M3Gun", "M3HeadBone", "M3ChestBone", "M3HandBone", "M3HandBoneLeft" },

@@ -87,6 +87,8 @@ public class OperationTests : BagLevelTest
         Assert.Equal(Vector2.zero, lid.anchoredPosition);
         Assert.Equal(0, lid.localEulerAngles.z, 1);
         Assert.Equal(1, Alpha("Anim"));
+        Click("Anim", 1.5f);
+        Assert.Equal(2, Printed.Split("oneshot jianciru").Length - 1);
     }
 
     [Fact]
@@ -102,9 +104,10 @@ public class OperationTests : BagLevelTest
         Select("M3Crowbar");
         Click("Anim2", 1);
         Assert.True(!Has("M4Gem1") && Value("Anim2") == 1 && !Active("Anim2/Glow"));
+        Assert.Equal(new[] { "M3Crowbar", "M4Redliquid" }, GameDataManager.m_BagData);
         Assert.Equal(0.5f, Alpha("Anim2"), 2);
         Click("Anim2", 1);
-        Assert.True(Has("M4Gem1") && Value("Anim2") == 0 && Alpha("Anim2") == 1);
+        Assert.True(Has("M4Gem1") && !Has("M4Redliquid") && Value("Anim2") == 0 && Alpha("Anim2") == 1);
         Click("Anim3", 1);
         Assert.True(Has("M3Brush") && Value("Anim3") == 1);
         Click("Anim3", 1);

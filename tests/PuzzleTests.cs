@@ -21,13 +21,15 @@ public class PuzzleTests : LevelTest
 
         GameDataManager.SaveOperationData("UseM3SilverDagger");
         Click("RockerBtn");
-        Click("Rocker/Down", 0.7f);
+        Assert.True(Player.Drag("Rocker/Stick", 60, -10));
+        Player.Wait(0.7f);
+        Assert.False(Saved("Pop3M3TramcarRight"));
         Click("Rocker/Left", 1.1f);
         Assert.Equal(1, Alpha("Rocker/B0/R"));
         Assert.False(Saved("Pop3M3TramcarRight"));
-        Click("Rocker/Up", 1.1f);
         Assert.True(Player.Drag("Rocker/Stick", 60, -10));
-        Player.Wait(1.2f);
+        Player.Wait(0.7f);
+        Click("Rocker/Up", 1.2f);
         Assert.True(Saved("Pop3M3TramcarRight"));
         Assert.False(Active("Rocker"));
         Assert.False(tram.m_BackHidde.gameObject.activeSelf);

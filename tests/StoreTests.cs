@@ -175,6 +175,8 @@ public class StoreTests : LevelTest
         Click("Btn_Restore");
         Assert.Equal("Restore failed.", Label("Floating/Text"));
         Assert.DoesNotContain("ray", Show("Loading"));
+        Player.Wait(31);
+        Assert.False(Active("Window_CW"));
     }
 
     [Fact]

@@ -50,7 +50,10 @@ namespace UnityStandIn
             Gui.Labels.Clear();
         }
 
-        /// <summary>The first active object whose hierarchy path is the given path or ends with it ("(Clone)" may be left out).</summary>
+        /// <summary>
+        /// The first active object whose hierarchy path is the given path or ends with it ("(Clone)" may be left out);
+        /// a part "Name[n]" is the n-th active one of that name among its siblings.
+        /// </summary>
         public static GameObject Find(string path)
         {
             string[] parts = path.Trim('/').Split('/');
@@ -62,7 +65,15 @@ namespace UnityStandIn
         static bool Matches(Transform t, string[] parts)
         {
             for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
-                if (t == null || (t.name != parts[i] && t.name != parts[i] + "(Clone)")) return false;
+            {
+                string name = parts[i];
+                int open = name.LastIndexOf('['), n = 0;
+                if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out n))
+                    name = name.Substring(0, open);
+                if (t == null || (t.name != name && t.name != name + "(Clone)")) return false;
+                if (n > 0 && t.parent != null
+                    && t.parent.m_Children.Where(c => c.gameObject.activeInHierarchy && c.name == t.name).ElementAtOrDefault(n - 1) != t) return false;
+            }
             return true;
         }
 
