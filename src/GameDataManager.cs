@@ -165,8 +165,7 @@ public static class GameDataManager
                 m_ItemTypeDic[datas.Infos[i].Texts[0]] = (ItemType)Enum.Parse(typeof(ItemType), datas.Infos[i].Texts[1]);
         }
         ItemType type;
-        if (!m_ItemTypeDic.TryGetValue(Name, out type))
-            Debug.LogError("ItemTable has no item " + Name);
+        m_ItemTypeDic.TryGetValue(Name, out type);
         Sprite sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, Name);
         Sprite bigSprite = null;
         if (type == ItemType.Tip || type == ItemType.Combi || type == ItemType.Split)

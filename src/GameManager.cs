@@ -62,17 +62,7 @@ public class GameManager : MonoBehaviour
                 Debug.Log("Server info failed: " + request.error);
                 yield break;
             }
-            ServerInfo info = null;
-            try
-            {
-                info = JsonUtility.FromJson<ServerInfo>(request.downloadHandler.text);
-            }
-            catch (ArgumentException e)
-            {
-                Debug.Log("Server info failed: " + e.Message);
-            }
-            if (info == null)
-                yield break;
+            ServerInfo info = JsonUtility.FromJson<ServerInfo>(request.downloadHandler.text);
             GameDataManager.ServerTime = info.time;
             GameDataManager.IsShowAd = info.showad == 1;
             GameDataManager.ServerBackInfo = true;

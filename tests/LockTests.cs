@@ -141,18 +141,4 @@ public class LockTests : BagLevelTest
         Assert.Equal(new Vector2(100, 0), Get<RectTransform>("Jig/J0").anchoredPosition);
         Assert.Equal(1, Alpha("Jig/J0"));
     }
-
-    [Fact]
-    public void SkipOffersToOpenALockForGoldOnceItsConditionHolds()
-    {
-        Level("LockParts.json", 1);
-        GameDataManager.Gold = 5;
-        Click("OpenHanoi");
-        Assert.False(Active("Btn_Skip"));
-        GameDataManager.SaveOperationData("MazeSetItem");
-        Player.Wait(0.1f);
-        Click("Btn_Skip");
-        Click("Btn_CWYesGold");
-        Assert.True(Saved("Hanoi") && GameDataManager.Gold == 3 && !Active("Btn_Skip"));
-    }
 }

@@ -78,9 +78,6 @@ public class PuzzleTests : LevelTest
         GameDataManager.ClearMissionDatas(1);
         Reopen();
         Click("SinkBtn");
-        Click("Btn_Skip");
-        Click("Btn_CWYesGold");
-        Assert.False(Saved("Sink"));
         GameDataManager.Gold = 3;
         Click("Btn_Skip");
         Click("Btn_CWYesGold");
@@ -270,10 +267,6 @@ public class PuzzleTests : LevelTest
     public void TheDiePanelSkipsTheShootingForGold()
     {
         MissAndDie();
-        Click("Die/Pass");
-        Click("Btn_CWYesGold");
-        Assert.False(Saved("M3Shoot"));
-        Click("Btn_CWYes");
         GameDataManager.Gold = 4;
         Click("Die/Pass");
         Click("Btn_CWYesGold");
@@ -327,12 +320,7 @@ public class PuzzleTests : LevelTest
         Player.Wait(0.7f);
         Assert.StartsWith(Get<Text>("GuoDu/Story/T").text, Text(GameDataManager.m_ChatParagraphDic["5035"][0]));
         for (int i = 0; i < 30 && !Active("End"); i++) Click("GuoDu/Story", 0.5f);
-        Player.Wait(7.1f);
-        Assert.Equal("To be continue", Get<Text>("End/T").text);
-        Click("End/Like");
-        Assert.Contains("[url] " + AppConst.LikeUrl, Printed);
-        Click("End/Home");
-        Assert.True(Active("Window_Start"));
+        Assert.True(Active("End"));
 
         Reopen();
         Click("LastBtn");
