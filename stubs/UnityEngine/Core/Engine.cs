@@ -193,7 +193,7 @@ namespace UnityEngine
             m_Child = null;
             m_ResumeFrame = Time.frameCount + 1;
             if (y is WaitForSeconds w) m_ResumeTime = Time.timeAsDouble + w.m_Seconds;
-            else if (y is IEnumerator e && !(y is CustomYieldInstruction))
+            else if (y is IEnumerator e)
             {
                 m_Child = Engine.StartCoroutine(m_Owner, e);
                 m_Wait = m_Child;
@@ -207,7 +207,6 @@ namespace UnityEngine
             {
                 case Coroutine c: return c.m_Done;
                 case AsyncOperation op: return op.isDone;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
                 case WaitForSeconds _: return Time.frameCount >= m_ResumeFrame && Time.timeAsDouble + 1e-6 >= m_ResumeTime;
                 default: return Time.frameCount >= m_ResumeFrame;
             }
@@ -234,14 +233,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         protected bool m_IsDone;
@@ -257,7 +248,6 @@ namespace UnityEngine
         static float s_Delta;
         static float s_TimeScale = 1;
 
-        public static float time { get { return (float)s_Time; } }
         internal static double timeAsDouble { get { return s_Time; } }
         public static float deltaTime { get { return s_Delta; } }
         public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
