@@ -68,7 +68,6 @@ namespace DG.Tweening
             return t;
         }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.m_Ease = ease; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { if (!t.m_Started) t.m_Delay = delay; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.m_OnComplete = action; return t; }
         public static T OnRewind<T>(this T t, TweenCallback action) where T : Tween { t.m_OnRewind = action; return t; }
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.m_OnPlay = action; return t; }

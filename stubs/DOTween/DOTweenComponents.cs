@@ -1,24 +1,16 @@
 // Stands in for DOTween: the DOTweenAnimation and DOTweenPath components configured in views.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum DOTweenAnimationType { None, Move, LocalMove, Rotate, LocalRotate, Scale, Color, Fade }
+    public enum DOTweenAnimationType { None, LocalMove }
 
     /// <summary>Common settings of the two components; the tween is made on Start (or when first played).</summary>
     public abstract class DOTweenComponentBase : MonoBehaviour
     {
         public float duration = 1;
-        public float delay;
-        public Ease easeType = Ease.OutQuad;
-        public int loops = 1;
-        public LoopType loopType;
         public bool autoPlay = true;
-        public bool autoKill = true;
-        public UnityEvent onComplete = new UnityEvent();
         Tween m_Tween;
 
         protected abstract Tween CreateTween();
@@ -30,7 +22,6 @@ namespace DG.Tweening
             if (m_Tween != null) return;
             m_Tween = CreateTween();
             if (m_Tween == null) return;
-            m_Tween.SetDelay(delay).SetEase(easeType).SetLoops(loops, loopType).SetAutoKill(autoKill).OnComplete(() => onComplete.Invoke());
             if (!autoPlay) m_Tween.Pause();
         }
 
@@ -41,29 +32,15 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>Tweens its own object (transform or graphic) to the configured end value.</summary>
+    /// <summary>Tweens its own transform to the configured end value.</summary>
     public class DOTweenAnimation : DOTweenComponentBase
     {
         public DOTweenAnimationType animationType;
-        public float endValueFloat;
         public Vector3 endValueV3;
-        public Color endValueColor = Color.white;
 
         protected override Tween CreateTween()
         {
-            Transform t = transform;
-            Graphic g = GetComponent<Graphic>();
-            switch (animationType)
-            {
-                case DOTweenAnimationType.Move: return t is RectTransform rt ? rt.DOAnchorPos(endValueV3, duration) : t.DOMove(endValueV3, duration);
-                case DOTweenAnimationType.LocalMove: return t.DOLocalMove(endValueV3, duration);
-                case DOTweenAnimationType.Rotate: return t.DORotate(endValueV3, duration);
-                case DOTweenAnimationType.LocalRotate: return t.DOLocalRotate(endValueV3, duration);
-                case DOTweenAnimationType.Scale: return t.DOScale(endValueV3, duration);
-                case DOTweenAnimationType.Color: return g != null ? g.DOColor(endValueColor, duration) : null;
-                case DOTweenAnimationType.Fade: return g != null ? g.DOFade(endValueFloat, duration) : null;
-            }
-            return null;
+            return animationType == DOTweenAnimationType.LocalMove ? transform.DOLocalMove(endValueV3, duration) : null;
         }
     }
 
