@@ -11,7 +11,7 @@ namespace DG.Tweening
     {
         static float Lerp(float a, float b, float e, bool snap = false) { float v = a + (b - a) * e; return snap ? (float)Math.Round(v) : v; }
         static Vector2 Lerp(Vector2 a, Vector2 b, float e, bool snap = false) { return new Vector2(Lerp(a.x, b.x, e, snap), Lerp(a.y, b.y, e, snap)); }
-        static Vector3 Lerp(Vector3 a, Vector3 b, float e, bool snap = false) { return new Vector3(Lerp(a.x, b.x, e, snap), Lerp(a.y, b.y, e, snap), Lerp(a.z, b.z, e, snap)); }
+        static Vector3 Lerp(Vector3 a, Vector3 b, float e) { return new Vector3(Lerp(a.x, b.x, e), Lerp(a.y, b.y, e), Lerp(a.z, b.z, e)); }
 
         /// <summary>Tweens one axis (0 x, 1 y) of a vector property, leaving the others as they are each frame.</summary>
         static Tweener Axis(Component target, int axis, float endValue, float duration, bool snapping, Func<Vector3> get, Action<Vector3> set)
@@ -69,34 +69,34 @@ namespace DG.Tweening
             return Axis(target, 0, endValue, duration, snapping, () => target.anchoredPosition, v => target.anchoredPosition = v);
         }
 
-        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
-            return Axis(target, 1, endValue, duration, snapping, () => target.anchoredPosition, v => target.anchoredPosition = v);
+            return Axis(target, 1, endValue, duration, false, () => target.anchoredPosition, v => target.anchoredPosition = v);
         }
 
-        public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
         {
-            return Tweener.Create(target, duration, () => { Vector2 s = target.sizeDelta; return e => target.sizeDelta = Lerp(s, endValue, e, snapping); });
+            return Tweener.Create(target, duration, () => { Vector2 s = target.sizeDelta; return e => target.sizeDelta = Lerp(s, endValue, e); });
         }
 
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return Tweener.Create(target, duration, () => { Vector3 s = target.position; return e => target.position = Lerp(s, endValue, e, snapping); });
+            return Tweener.Create(target, duration, () => { Vector3 s = target.position; return e => target.position = Lerp(s, endValue, e); });
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
-            return Tweener.Create(target, duration, () => { Vector3 s = target.localPosition; return e => target.localPosition = Lerp(s, endValue, e, snapping); });
+            return Tweener.Create(target, duration, () => { Vector3 s = target.localPosition; return e => target.localPosition = Lerp(s, endValue, e); });
         }
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return Axis(target, 0, endValue, duration, snapping, () => target.localPosition, v => target.localPosition = v);
+            return Axis(target, 0, endValue, duration, false, () => target.localPosition, v => target.localPosition = v);
         }
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return Axis(target, 1, endValue, duration, snapping, () => target.localPosition, v => target.localPosition = v);
+            return Axis(target, 1, endValue, duration, false, () => target.localPosition, v => target.localPosition = v);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -119,9 +119,9 @@ namespace DG.Tweening
             return Rotate(target, endValue, duration, mode, false);
         }
 
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
-            return Rotate(target, endValue, duration, mode, true);
+            return Rotate(target, endValue, duration, RotateMode.Fast, true);
         }
 
         /// <summary>Fast: shortest way per axis; FastBeyond360: the end value as given; LocalAxisAdd: adds endValue on the local axes.</summary>
@@ -160,7 +160,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Moves localPosition to endValue while jumping numJumps arcs of jumpPower height on Y.</summary>
-        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration)
         {
             Tweener jump = Tweener.Create(target, duration, () =>
             {
@@ -168,7 +168,7 @@ namespace DG.Tweening
                 return e =>
                 {
                     float q = e * Math.Max(1, numJumps) % 1;
-                    Vector3 p = Lerp(s, endValue, e, snapping);
+                    Vector3 p = Lerp(s, endValue, e);
                     p.y += jumpPower * 4 * q * (1 - q);
                     target.localPosition = p;
                 };
@@ -178,7 +178,7 @@ namespace DG.Tweening
             return seq;
         }
 
-        public static int DOKill(this Component target, bool complete = false) { return DOTween.ForTarget(target, t => t.Kill(complete)); }
+        public static int DOKill(this Component target) { return DOTween.ForTarget(target, t => t.Kill()); }
         public static int DOComplete(this Component target, bool withCallbacks = false) { return DOTween.ForTarget(target, t => t.Complete(withCallbacks)); }
         public static int DOPause(this Component target) { return DOTween.ForTarget(target, t => t.Pause()); }
         public static int DOPlayForward(this Component target) { return DOTween.ForTarget(target, t => t.PlayForward()); }

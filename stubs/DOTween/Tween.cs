@@ -162,18 +162,15 @@ namespace DG.Tweening
             m_PlayPending = true;
         }
 
-        public void Rewind(bool includeDelay = true)
+        public void Rewind()
         {
             if (!Usable) return;
             if (m_Started) MoveTo(0, true, true);
             m_Playing = false;
             m_PlayPending = false;
             m_Backwards = false;
-            if (includeDelay)
-            {
-                m_DelayElapsed = 0;
-                m_DelayDone = false;
-            }
+            m_DelayElapsed = 0;
+            m_DelayDone = false;
         }
 
         /// <summary>Jumps to the end (no effect with endless loops); withCallbacks concerns sequence-internal callbacks, which are not used.</summary>
@@ -185,10 +182,9 @@ namespace DG.Tweening
             MoveTo(Full, false, true);
         }
 
-        public void Kill(bool complete = false)
+        public void Kill()
         {
             if (!Usable) return;
-            if (complete) Complete();
             Remove();
         }
 
