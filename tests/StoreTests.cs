@@ -38,7 +38,7 @@ public class StoreTests : LevelTest
     /// <summary>A store answer that was paid: made here, among the tests (the billing stand-in never pays).</summary>
     static void Paid(string id)
     {
-        var product = new Product(new ProductDefinition(id, ProductType.Consumable), new ProductMetadata(1));
+        var product = new Product(new ProductDefinition(id), new ProductMetadata(1));
         ((IStoreListener)IAPManager.Instance).ProcessPurchase(new PurchaseEventArgs(product));
     }
 
