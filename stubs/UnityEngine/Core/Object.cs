@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideAndDontSave = 61 }
+    public enum HideFlags { HideInHierarchy = 1, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -31,12 +31,7 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Object x ? this == x : o == null && m_Destroyed; }
         public override int GetHashCode() { return m_InstanceId; }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Serialization.Instantiate(original, null, false); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Serialization.Instantiate(original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Serialization.Instantiate(original, parent, worldPositionStays);
-        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Serialization.Instantiate(original); }
         public static void Destroy(Object obj) { if (obj && !Engine.s_ToDestroy.Contains(obj)) Engine.s_ToDestroy.Add(obj); }
         /// <summary>Scene loads unload nothing here, so every object already survives them.</summary>
         public static void DontDestroyOnLoad(Object target) { }
@@ -61,7 +56,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_Transform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
@@ -116,9 +110,9 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() { return m_Components.Where(c => !c.m_Destroyed && c is T).Cast<T>().ToArray(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
-            return m_Transform.SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
+            return m_Transform.SelfAndDescendants().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
         }
 
         public static GameObject Find(string name)
@@ -153,9 +147,7 @@ namespace UnityEngine
         public Transform transform { get { return m_GameObject.transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
     }
 
     public class Behaviour : Component

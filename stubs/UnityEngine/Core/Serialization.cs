@@ -64,7 +64,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        internal static Object Instantiate(Object original)
         {
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             if (!src) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -82,8 +82,7 @@ namespace UnityEngine
                 }
             root.name = src.name + "(Clone)";
             foreach (Transform t in root.transform.SelfAndDescendants()) t.gameObject.m_IsAsset = false;
-            if (parent != null) root.transform.SetParent(parent, worldPositionStays);
-            else Engine.s_Roots.Add(root);
+            Engine.s_Roots.Add(root);
             if (root.activeInHierarchy) Engine.WakeHierarchy(root);
             return map[original];
         }
