@@ -157,11 +157,11 @@ namespace UnityEngine
             Serialization.SetDefaults(obj);
             return (T)obj;
         }
-        public static string ToJson(object obj, bool prettyPrint = false)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
             if (!(obj is Object)) { obj = Serialization.Copy(obj, new Dictionary<Object, Object>()); Serialization.SetDefaults(obj); }
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, s_Settings);
+            return JsonConvert.SerializeObject(obj, Formatting.None, s_Settings);
         }
     }
 }
