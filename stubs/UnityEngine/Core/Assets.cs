@@ -97,7 +97,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         string m_Text;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { m_Text = text; }
         public string text { get { return m_Text; } }
         public override string ToString() { return m_Text; }

@@ -75,8 +75,7 @@ namespace UnityEngine
         {
             if (type == typeof(Transform) || type == typeof(RectTransform)) return AddComponentRaw(type);
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { r.m_Type0, r.m_Type1 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             Component c = AddComponentRaw(type);
             Serialization.SetDefaults(c);
             if (!m_IsAsset && activeInHierarchy) Engine.Wake(c);
