@@ -102,7 +102,7 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
+        public enum MovementType { Elastic, Clamped }
 
         [SerializeField] MovementType m_MovementType = MovementType.Elastic;
 
@@ -166,7 +166,7 @@ namespace UnityEngine.UI
 
     public class AspectRatioFitter : UIBehaviour
     {
-        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
+        public enum AspectMode { None, FitInParent }
 
         [SerializeField] AspectMode m_AspectMode;
         [SerializeField] float m_AspectRatio = 1;
@@ -185,12 +185,9 @@ namespace UnityEngine.UI
             Vector2 parent = rt.parent is RectTransform p ? p.rect.size : size;
             switch (m_AspectMode)
             {
-                case AspectMode.WidthControlsHeight: size.y = size.x / m_AspectRatio; break;
-                case AspectMode.HeightControlsWidth: size.x = size.y * m_AspectRatio; break;
                 case AspectMode.FitInParent:
-                case AspectMode.EnvelopeParent:
                     bool widthBound = parent.x / parent.y < m_AspectRatio;
-                    if (widthBound == (m_AspectMode == AspectMode.FitInParent))
+                    if (widthBound)
                         size = new Vector2(parent.x, parent.x / m_AspectRatio);
                     else
                         size = new Vector2(parent.y * m_AspectRatio, parent.y);
@@ -208,7 +205,7 @@ namespace UnityEngine
     {
         [SerializeField] Camera m_Camera;
 
-        public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; } }
+        public Camera worldCamera { get { return m_Camera; } }
 
         /// <summary>From the CanvasScaler on this object, else 1.</summary>
         public float scaleFactor
