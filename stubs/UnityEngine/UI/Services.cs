@@ -35,8 +35,8 @@ namespace UnityEngine
 
     public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public AndroidJavaObject(string className) { }
+        public T Call<T>(string methodName) { return default(T); }
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
         public T GetStatic<T>(string fieldName) { return default(T); }
     }
