@@ -3,9 +3,9 @@ using System;
 
 public class AdFinishedEventArgs : EventArgs
 {
-    public bool IsCompletedView { get; set; }
-    public double TimeWatched { get; set; }
-    public bool WasCallToActionClicked { get; set; }
+    public bool IsCompletedView { get; }
+    public double TimeWatched { get; }
+    public bool WasCallToActionClicked { get; }
 }
 
 public static class Vungle
