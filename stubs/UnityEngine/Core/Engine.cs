@@ -140,7 +140,6 @@ namespace UnityEngine
             foreach (Behaviour b in all) if (b.m_Started && Runs(b)) Send(b, "Update");
             RunInvokes();
             foreach (Coroutine c in s_Coroutines.ToArray()) if (!c.m_Done && c.Ready()) c.Step();
-            foreach (Behaviour b in all) if (b.m_Started && Runs(b)) Send(b, "LateUpdate");
             UnityStandIn.Gui.Labels.Clear();
             foreach (Behaviour b in all) if (b.m_Started && Runs(b)) Send(b, "OnGUI");
             Object[] doomed = s_ToDestroy.ToArray();
