@@ -9,11 +9,9 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
     public abstract class UIBehaviour : MonoBehaviour
     {
@@ -39,7 +37,6 @@ namespace UnityEngine.EventSystems
     {
         public int pointerId = -1;
         public Vector2 position;
-        public Vector2 delta;
         public GameObject pointerEnter;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
@@ -52,11 +49,6 @@ namespace UnityEngine.EventSystems
 
     public abstract class BaseRaycaster : UIBehaviour
     {
-        internal static readonly List<BaseRaycaster> s_Active = new List<BaseRaycaster>();
-
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
-
-        protected override void OnEnable() { s_Active.Add(this); }
-        protected override void OnDisable() { s_Active.Remove(this); }
     }
 }

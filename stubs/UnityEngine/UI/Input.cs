@@ -126,26 +126,21 @@ namespace UnityStandIn
             return true;
         }
 
-        /// <summary>Presses on the object, drags by delta in a few steps, drops on what lies under the end point and releases.</summary>
+        /// <summary>Presses on the object, drags by delta in a few steps and releases.</summary>
         public static bool Drag(GameObject go, Vector2 delta)
         {
             if (!TakesRaycasts(go))
                 return false;
             GameObject dragged = GetEventHandler<IDragHandler>(go);
             PointerEventData data = Press(go);
-            Execute<IInitializePotentialDragHandler>(dragged, h => h.OnInitializePotentialDrag(data));
             Execute<IBeginDragHandler>(dragged, h => h.OnBeginDrag(data));
             for (int i = 0; i < DragSteps; i++)
             {
-                data.delta = delta / DragSteps;
-                data.position += data.delta;
+                data.position += delta / DragSteps;
                 Input.mousePosition = data.position;
                 Execute<IDragHandler>(dragged, h => h.OnDrag(data));
             }
             Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
-            GameObject under = RaycastAll(data);
-            if (under != null)
-                Execute<IDropHandler>(GetEventHandler<IDropHandler>(under), h => h.OnDrop(data));
             Execute<IPointerUpHandler>(GetEventHandler<IPointerUpHandler>(go), h => h.OnPointerUp(data));
             Exit(go, data);
             return true;
@@ -175,14 +170,6 @@ namespace UnityStandIn
             Execute<IPointerEnterHandler>(GetEventHandler<IPointerEnterHandler>(go), h => h.OnPointerEnter(data));
             Execute<IPointerDownHandler>(GetEventHandler<IPointerDownHandler>(go), h => h.OnPointerDown(data));
             return data;
-        }
-
-        static GameObject RaycastAll(PointerEventData data)
-        {
-            List<RaycastResult> results = new List<RaycastResult>();
-            foreach (BaseRaycaster raycaster in BaseRaycaster.s_Active.ToArray())
-                raycaster.Raycast(data, results);
-            return results.Count > 0 ? results[0].gameObject : null;
         }
 
         /// <summary>The object itself or its nearest ancestor with an active handler of T.</summary>
