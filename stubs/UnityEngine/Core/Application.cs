@@ -86,10 +86,8 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        static string s_Loaded = "";
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            s_Loaded = sceneName;
             Debug.Log("Load scene " + sceneName);
         }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)

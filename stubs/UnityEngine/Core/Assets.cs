@@ -19,11 +19,7 @@ namespace UnityEngine
         {
             if (Directory.Exists(path)) return new AssetBundle { m_Folder = Path.GetFullPath(path), name = Path.GetFileName(path.TrimEnd('/', '\\')) };
             if (File.Exists(path))
-            {
-                var manifest = new AssetBundleManifest { name = "AssetBundleManifest" };
-                manifest.m_Bundles = File.ReadAllLines(path).Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
-                return new AssetBundle { m_MainAsset = manifest, name = Path.GetFileName(path) };
-            }
+                return new AssetBundle { m_MainAsset = new AssetBundleManifest { name = "AssetBundleManifest" }, name = Path.GetFileName(path) };
             Debug.LogError("Unable to open archive file: " + path);
             return null;
         }
@@ -77,10 +73,7 @@ namespace UnityEngine
         }
     }
 
-    public class AssetBundleManifest : Object
-    {
-        internal string[] m_Bundles = new string[0];
-    }
+    public class AssetBundleManifest : Object { }
 
     public class AssetBundleCreateRequest : AsyncOperation
     {
