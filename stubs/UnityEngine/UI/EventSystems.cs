@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.EventSystems: handler interfaces, event data, raycast results, the event system.
-using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
@@ -47,8 +46,5 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject;
     }
 
-    public abstract class BaseRaycaster : UIBehaviour
-    {
-        public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
-    }
+    public abstract class BaseRaycaster : UIBehaviour { }
 }

@@ -144,7 +144,7 @@ namespace UnityEngine.UI
     public class GraphicRaycaster : BaseRaycaster
     {
         /// <summary>Graphics of this canvas that take raycasts and contain the point, topmost first.</summary>
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
+        public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             Graphic[] graphics = GetComponentsInChildren<Graphic>();
             for (int i = graphics.Length - 1; i >= 0; i--)
