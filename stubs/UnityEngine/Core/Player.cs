@@ -57,22 +57,25 @@ namespace UnityStandIn
         public static GameObject Find(string path)
         {
             string[] parts = path.Trim('/').Split('/');
+            int[] nth = new int[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
+            {
+                int open = parts[i].LastIndexOf('[');
+                if (open > 0 && parts[i].EndsWith("]") && int.TryParse(parts[i].Substring(open + 1, parts[i].Length - open - 2), out nth[i]))
+                    parts[i] = parts[i].Substring(0, open);
+            }
             foreach (GameObject root in Engine.s_Roots.ToArray())
                 foreach (Transform t in root.transform.SelfAndDescendants())
-                    if (t.gameObject.activeInHierarchy && Matches(t, parts)) return t.gameObject;
+                    if (t.gameObject.activeInHierarchy && Matches(t, parts, nth)) return t.gameObject;
             return null;
         }
-        static bool Matches(Transform t, string[] parts)
+        static bool Matches(Transform t, string[] parts, int[] nth)
         {
             for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
             {
-                string name = parts[i];
-                int open = name.LastIndexOf('['), n = 0;
-                if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out n))
-                    name = name.Substring(0, open);
-                if (t == null || (t.name != name && t.name != name + "(Clone)")) return false;
-                if (n > 0 && t.parent != null
-                    && t.parent.m_Children.Where(c => c.gameObject.activeInHierarchy && c.name == t.name).ElementAtOrDefault(n - 1) != t) return false;
+                if (t == null || (t.name != parts[i] && t.name != parts[i] + "(Clone)")) return false;
+                if (nth[i] > 0 && t.parent != null
+                    && t.parent.m_Children.Where(c => c.gameObject.activeInHierarchy && c.name == t.name).ElementAtOrDefault(nth[i] - 1) != t) return false;
             }
             return true;
         }
