@@ -203,9 +203,8 @@ namespace UnityEngine
 {
     public class Canvas : Behaviour
     {
-        [SerializeField] Camera m_Camera;
-
-        public Camera worldCamera { get { return m_Camera; } }
+        /// <summary>The game's canvases overlay the screen, which has no camera.</summary>
+        public Camera worldCamera { get { return null; } }
 
         /// <summary>From the CanvasScaler on this object, else 1.</summary>
         public float scaleFactor

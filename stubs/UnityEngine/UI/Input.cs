@@ -73,8 +73,7 @@ namespace UnityEngine
 
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
-            Vector3 world = cam != null ? cam.ScreenToWorldPoint(screenPoint) : ScreenToWorld(screenPoint);
-            localPoint = rect.InverseTransformPoint(world);
+            localPoint = rect.InverseTransformPoint(ScreenToWorld(screenPoint));
             return true;
         }
     }
