@@ -51,7 +51,7 @@ public class AdManager : MonoBehaviour
         }
         // 初始化AdMob.
         MobileAds.Initialize("ca-app-pub-0000000000000000~0000000000");
-        float dpi = Screen.dpi / 160;
+        float dpi = Screen.dpi > 0 ? Screen.dpi / 160 : 1;
         m_MobRectSize = new AdSize((int)(600 * UIRoot.Instance.m_Canvas.scaleFactor / dpi), (int)(500 * UIRoot.Instance.m_Canvas.scaleFactor / dpi));
 
         LoadAdmobRectBanner();
@@ -451,6 +451,7 @@ public class AdManager : MonoBehaviour
                 GameManager.Instance.GameTimeScale(1);
                 break;
             case ShowResult.Failed:
+                GameManager.Instance.GameTimeScale(1);
                 if (handleFailed != null)
                 {
                     handleFailed();

@@ -46,7 +46,7 @@ public class AssetBundleManager : MonoBehaviour
             case RuntimePlatform.OSXPlayer:
                 return "OSX";
             default:
-                return null;
+                return "Android";
         }
     }
 
@@ -64,7 +64,7 @@ public class AssetBundleManager : MonoBehaviour
     {
         m_LoadingAssetPath = System.IO.Path.Combine(Application.streamingAssetsPath, AssetBundlesFodlerName);
         m_LoadingAssetPath = System.IO.Path.Combine(m_LoadingAssetPath, GetPlatformName()) + "/";
-        m_AssetBundleManifest = AssetBundle.LoadFromFile(m_LoadingAssetPath + AssetBundleManager.GetPlatformName()).mainAsset as AssetBundleManifest;
+        m_AssetBundleManifest = AssetBundle.LoadFromFile(m_LoadingAssetPath + AssetBundleManager.GetPlatformName()).LoadAsset<AssetBundleManifest>("AssetBundleManifest");
     }
 
     public AssetBundleCreateRequest LoadAssetBundleAsync(AssetBundleNames assetBundleName)

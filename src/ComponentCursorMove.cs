@@ -15,7 +15,7 @@ public class ComponentCursorMove : MonoBehaviour {
         m_Trans = GetComponent<RectTransform>();
         Vector2 pos = m_Trans.anchoredPosition;
 
-        // Up offsets y by +10 and rotates 180 degrees; LeftDown moves +10 on both axes with a -45
+        // Up offsets y by +10 and rotates 180 degrees; LeftDown moves -10 on both axes with a -45
         // degree turn. Any other value keeps the start position, so the tween stays still.
         switch (m_Direction)
         {
@@ -36,8 +36,8 @@ public class ComponentCursorMove : MonoBehaviour {
                 gameObject.transform.localEulerAngles = new Vector3(0, 0, 90);
                 break;
             case CursorDirection.LeftDown:
-                pos.x += 10;
-                pos.y += 10;
+                pos.x -= 10;
+                pos.y -= 10;
                 gameObject.transform.localEulerAngles = new Vector3(0, 0, -45);
                 break;
         }

@@ -64,7 +64,8 @@ public class CoroutineManager : MonoBehaviour
 
     IEnumerator Delay(int Frame, Action Action)
     {
-        yield return Frame;
+        for (int i = 0; i < Frame; i++)
+            yield return null;
         Action();
     }
 

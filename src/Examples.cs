@@ -211,7 +211,7 @@ public class LoopScrollView : MonoBehaviour,IPointerClickHandler, IPointerEnterH
 
             Vector2 pt = mMouseMove - mMouseDown;
 
-            if (mTouchOffsetAngle < 2 * Mathf.PI / mChildrenList.Count && mTouchOffsetAngle > -2 * Mathf.PI / mChildrenList.Count)
+            if (i == 0 && mTouchOffsetAngle < 2 * Mathf.PI / mChildrenList.Count && mTouchOffsetAngle > -2 * Mathf.PI / mChildrenList.Count)
             {
                 mTouchOffsetAngle = mTouchOffsetAngle - pt.x / (2 * Mathf.PI * mR);
             }

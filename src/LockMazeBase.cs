@@ -67,7 +67,8 @@ public class LockMazeBase : LockBase
 
     protected override void OpenInit()
     {
-        m_SetTrigger.raycastTarget = false;
+        if (m_NeedToSet)
+            m_SetTrigger.raycastTarget = false;
         int temp1 = m_FinishIndex / m_ColDount;
         int temp2 = m_FinishIndex % m_ColDount;
         m_ItemImage.rectTransform.anchoredPosition = new Vector2(temp2 * m_OffsetDis.x, -temp1 * m_OffsetDis.y) + m_RegionPos;

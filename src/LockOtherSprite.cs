@@ -29,7 +29,7 @@ public class LockOtherSprite : LockBase
     protected override void CloseInit()
     {
         m_MyKey = string.Empty;
-        m_TouchCount = new int[m_Key.Length];
+        m_TouchCount = new int[m_OhterImage.Length];
         base.CloseInit();
     }
 
@@ -62,7 +62,7 @@ public class LockOtherSprite : LockBase
                 {
                     m_OhterImage[i].sprite = m_Sprites[0];
                 }
-                m_TouchCount = new int[m_Key.Length];
+                m_TouchCount = new int[m_OhterImage.Length];
             }
         }
     }

@@ -3,7 +3,8 @@
  * two lightning images, picked at random, blinks between transparent and opaque in step with it.
  * The image not picked is passed to InVisiable. Each round waits a random whole number of seconds
  * from 0 to 7 before its first flash. When the sequence completes it calls playAinmation again, so
- * the rounds repeat with a fresh delay and a fresh image each time. Start begins the first round.
+ * the rounds repeat with a fresh delay and a fresh image each time. Start begins the first round;
+ * disabling the object kills the round and enabling it again starts a new one.
  */
 using UnityEngine;
 using DG.Tweening;
@@ -14,10 +15,23 @@ public class M4GuoDu : MonoBehaviour
     public Image m_BgImage;
     public Image m_ShanDianImage1;
     public Image m_ShanDianImage2;
+    Sequence m_Seq;
     // Use this for initialization
     public void Start()
     {
         playAinmation();
+    }
+
+    void OnEnable()
+    {
+        if (m_Seq != null)
+            playAinmation();
+    }
+
+    void OnDisable()
+    {
+        if (m_Seq != null)
+            m_Seq.Kill();
     }
 
     public void playAinmation()
@@ -51,8 +65,8 @@ public class M4GuoDu : MonoBehaviour
 
 
         // The sequence is paused and not auto-killed so that all the tweens below can be inserted
-        // before play starts.
-        Sequence m_Seq = DOTween.Sequence().SetAutoKill(false).Pause();
+        // before play starts; its completion kills it before the next round.
+        m_Seq = DOTween.Sequence().SetAutoKill(false).Pause();
         m_Seq.Insert(t * 0 + randomB, m_BgImage.DOColor(startColorImg, 0.1f));
         m_Seq.Insert(t * 1 + randomB, m_BgImage.DOColor(Color.white, 0.1f));
         m_Seq.Insert(t * 2 + randomB, m_BgImage.DOColor(startColorImg, 0.1f));
@@ -77,6 +91,7 @@ public class M4GuoDu : MonoBehaviour
 
         m_Seq.OnComplete(() =>
              {
+                 m_Seq.Kill();
                  this.playAinmation();
              }
         );

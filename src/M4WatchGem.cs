@@ -1,9 +1,9 @@
 /*
- * Plays a one-shot light-up of four side images and their four G images. OnWatch first passes all
- * eight to InVisiable so every run starts from the same state. After a 1.5 s lead-in, R, L, T and
- * B each tween to white over 1 s, one after another. From 6.5 s they return in reverse order,
- * starting with B. The side images go to a grey tint and the G images go to transparent. The last
- * tween, R dimming, ends at 10.5 s.
+ * Plays a one-shot light-up of four side images and their four G images. OnWatch first kills the
+ * previous run and passes all eight to InVisiable so every run starts from the same state. After a
+ * 1.5 s lead-in, R, L, T and B each tween to white over 1 s, one after another. From 6.5 s they
+ * return in reverse order, starting with B. The side images go to a grey tint and the G images go
+ * to transparent. The last tween, R dimming, ends at 10.5 s.
  */
 using UnityEngine;
 using DG.Tweening;
@@ -25,8 +25,12 @@ public class M4WatchGem : MonoBehaviour
     public Image m_GImageT;
     public Image m_GImageB;
 
+    Sequence m_Seq;
+
     public void OnWatch()
     {
+        if (m_Seq != null)
+            m_Seq.Kill();
         m_RImage.InVisiable();
         m_LImage.InVisiable();
         m_TImage.InVisiable();
@@ -68,6 +72,7 @@ public class M4WatchGem : MonoBehaviour
         seq.Insert(d_time * 8 + t, m_GImageR.DOColor(targetColor, d_time));
 
         seq.PlayForward();
+        m_Seq = seq;
     }
 
 }

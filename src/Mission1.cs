@@ -73,7 +73,7 @@ public class Mission1 : MissionBase
     void guid04()
     {
         UIRoot.Instance.m_Guide.gameObject.SetActive(true);
-        UIRoot.Instance.m_Guide.InitClick(new Vector2(-13f, -169.8f), 60f, "m3OpenPop", delegate ()
+        UIRoot.Instance.m_Guide.InitClick(new Vector2(-13f, -169.8f), 60f, "m4OpenPop", delegate ()
         {
 
         }, 0);

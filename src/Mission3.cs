@@ -60,8 +60,9 @@ public class Mission3 : MissionBase
             .Insert(tweenTime * 8 + randomTime, m_BGLightImage.DOColor(orginColor, 0.1f))
             .OnComplete(() =>
             {
-                // Every round builds a new sequence with a new delay and replaces m_Tweener, so
-                // Close always kills the current round.
+                // Every round kills the finished sequence and builds a new one with a new delay in
+                // m_Tweener, so Close always kills the current round.
+                m_Tweener.Kill();
                 playAinmation();
             });
         m_Tweener.PlayForward();

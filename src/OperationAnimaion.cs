@@ -30,7 +30,7 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
     /// Advanced by each step's completion callback, which reads m_AnimInfos[index] rather than its
     /// own loop position; each forward play starts it from 0.
     /// </summary>
-    private int index = 0;
+    protected int index = 0;
     public override void Init()
     {
         base.Init();

@@ -47,6 +47,7 @@ public class OperationAnimaion2 : OperationAnimaion
         else
         {
             m_BeforeShowAnimImage.Show();
+            index = 0;
             m_Tweener.PlayForward();
             SoundManager.Instance.PlayEffect(m_StartSound);
             if (m_GemImage != null)

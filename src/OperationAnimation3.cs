@@ -77,6 +77,7 @@ public class OperationAnimation3 : OperationAnimaion
                 m_BeforeAinmationShow.Visiable();
             }
 
+            index = 0;
             m_Tweener.PlayForward();
             SoundManager.Instance.PlayEffect(m_StartSound);
 

@@ -193,9 +193,9 @@ public class OperationDrawEraser : OperationBase, IPointerDownHandler, IPointerU
         {
             if (RectTransformUtility.ScreenPointToLocalPointInRectangle(m_trans, Input.mousePosition, m_canvas.worldCamera, out m_endPos))
             {
-                DrawDiamond(m_endPos);
+                m_DrawShapeMethod(m_endPos);
                 Vector2 middlePos = (m_startPos + m_endPos) / 2;
-                DrawDiamond(middlePos);
+                m_DrawShapeMethod(middlePos);
             }
             m_startPos = m_endPos;
         }
@@ -256,6 +256,10 @@ public class OperationDrawEraser : OperationBase, IPointerDownHandler, IPointerU
                     break;
                 }
                 else if (i <= 0||j<=0)
+                {
+                    continue;
+                }
+                if (Mathf.Abs(i - tmpCenterX) + Mathf.Abs(j - tmpCenterY) > m_radius)
                 {
                     continue;
                 }

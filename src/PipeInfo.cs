@@ -1,7 +1,7 @@
 /*
  * Holds the state of one rotating pipe. A tap steps a cached angle by 90 degrees and applies it at
- * once; the angle is seeded from the world z angle on the first tap. isRotationOk compares the
- * world angle, cast to int, with m_TrueRotation. setRotationSelf snaps the pipe to its target and
+ * once; the angle is seeded from the world z angle, rounded to a whole degree, on the first tap.
+ * isRotationOk compares the world angle, rounded the same way, with m_TrueRotation. setRotationSelf snaps the pipe to its target and
  * stops it taking taps.
  */
 using System;
@@ -22,7 +22,7 @@ public class PipeInfo
     {
         if (m_tempRotation == -1)
         {
-            m_tempRotation = (int)m_Image.gameObject.transform.eulerAngles.z;
+            m_tempRotation = Mathf.RoundToInt(m_Image.gameObject.transform.eulerAngles.z) % 360;
         }
         m_tempRotation += 90;
         if (m_tempRotation >= 360)
@@ -49,7 +49,7 @@ public class PipeInfo
 
     public bool isRotationOk()
     {
-        if (m_TrueRotation == (int)m_Image.gameObject.transform.eulerAngles.z)
+        if (m_TrueRotation == Mathf.RoundToInt(m_Image.gameObject.transform.eulerAngles.z) % 360)
         {
             return true;
         }

@@ -140,6 +140,8 @@ public class PopHandSinkGame : PopBase
     public override void Btn_Open()
     {
         base.Btn_Open();
+        if (!gameObject.activeSelf)
+            return;
         m_OpenPopActiveTrue.gameObject.SetActive(true);
         m_OpenPopActiveFlase.gameObject.SetActive(false);
         if (m_Value != 1)
@@ -194,12 +196,12 @@ public class PopHandSinkGame : PopBase
 
     /// <summary>
     /// A decorative pipe that turns 90 degrees per tap; it is neither saved nor part of the solve
-    /// check. The world angle is read and the local angle written, so 270 becomes 360, which resets
-    /// to 0.
+    /// check. The local angle is read, rounded to a whole degree, and written back, so 270 becomes
+    /// 360, which resets to 0.
     /// </summary>
     public void onOtherPipeTouch(Image image)
     {
-        int eular = (int)image.gameObject.transform.eulerAngles.z;
+        int eular = Mathf.RoundToInt(image.gameObject.transform.localEulerAngles.z) % 360;
         eular += 90;
         if (eular >= 360)
         {

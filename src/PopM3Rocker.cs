@@ -92,12 +92,12 @@ public class PopM3Rocker: PopBase,UnityEngine.EventSystems.IPointerDownHandler,U
 
     public virtual void Btn_TriggerClick(int index)
     {
-        if (!canClick)
+        if (!canClick || GameDataManager.GetOpreationData(m_OpreationName))
             return;
         SoundManager.Instance.PlayEffect(SoundName.button);
         this.canClick = false;
-        // Kept alive and started by hand: the first 0.3 s pushes the rocker toward the direction,
-        // the second 0.3 s returns it to rest, and only then does input unlock.
+        // Kept alive to its end and started by hand: the first 0.3 s pushes the rocker toward the
+        // direction, the second 0.3 s returns it to rest, and only then does input unlock.
         Sequence seq = DOTween.Sequence().SetAutoKill(false).Pause();
         if (index == 0)
         {
@@ -119,6 +119,7 @@ public class PopM3Rocker: PopBase,UnityEngine.EventSystems.IPointerDownHandler,U
         seq.OnComplete(() =>
         {
             canClick = true;
+            seq.Kill();
         });
         seq.PlayForward();
         m_MyKey[count] = index;

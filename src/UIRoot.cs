@@ -244,7 +244,8 @@ public class UIRoot : MonoBehaviour
         m_LoadingBg.color = Color.black;
         m_LoadingBg.raycastTarget = true;
 
-        m_LoadingSignTweener.Restart();
+        if (ShowLoadIcon)
+            m_LoadingSignTweener.Restart();
     }
 
     /// <summary>

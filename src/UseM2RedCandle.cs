@@ -86,6 +86,11 @@ public class UseM2RedCandle : OperationBase ,IPointerClickHandler {
             }
 
             m_Value = 0;
+            m_ShowFire.Hide();
+            if (m_Tweener2 != null)
+            {
+                m_Tweener2.Rewind();
+            }
             m_Tweener.PlayBackwards();
         }
         else
@@ -108,6 +113,10 @@ public class UseM2RedCandle : OperationBase ,IPointerClickHandler {
     {
         m_ShowFire.Show();
 
+        if (m_Tweener2 != null)
+        {
+            m_Tweener2.Kill();
+        }
         m_Tweener2 = DOTween.Sequence().SetAutoKill(false).Pause();
         for (int i = 0; i < m_AnimInfos2.Length; i++)
         {

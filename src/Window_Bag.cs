@@ -207,6 +207,11 @@ public class Window_Bag : WindowBase
 		{
 			m_ScroolRect.movementType = ScrollRect.MovementType.Clamped;
 			int num = m_ItemSpacing * (m_ItemCount - 6);
+			m_VerticalTrans.DOKill();
+			m_VerticalTrans.DOAnchorPosY(num, 0.1f).OnComplete(delegate
+			{
+				m_ScroolRect.movementType = ScrollRect.MovementType.Elastic;
+			});
 		}
 		if (Floating)
 		{

@@ -242,6 +242,7 @@ public class Window_CW : WindowBase
         m_YesBtnObj.SetActive(false);
         m_YesGlodBtnObj.SetActive(true);
         m_YesTextGlod.text = ConsumeNum.ToString();
+        m_CancelCallback = null;
         m_YesCallback = () =>
         {
             if (GameDataManager.Gold < ConsumeNum)

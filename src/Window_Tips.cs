@@ -65,7 +65,7 @@ public class Window_Tips : WindowBase
 
         m_GoldText.text = GameDataManager.Gold.ToString();
 
-        if (GameDataManager.Gold < 1)
+        if (GameDataManager.Gold < 1 && showTipsInfo != null)
         {
             var wind = WindowManager.Instance.GetWindow<Window_Tips>(WindowName.Window_Tips);
             if (wind != null)

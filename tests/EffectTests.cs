@@ -31,6 +31,22 @@ public class EffectTests : LevelTest
         int fps = int.Parse(Show().Split("GUI: ")[1].Trim());
         Assert.InRange(fps, 25, 35);
 
+        Image storm = Get<Image>("Storm");
+        storm.gameObject.SetActive(false);
+        Color color = storm.color;
+        for (int i = 0; i < 9 * 30; i++, stormMin = 1)
+        {
+            Player.Frame();
+            Assert.Equal(color, storm.color);
+        }
+        storm.gameObject.SetActive(true);
+        for (int i = 0; i < 9 * 30; i++)
+        {
+            Player.Frame();
+            stormMin = Math.Min(stormMin, storm.color.r);
+        }
+        Assert.True(stormMin < 0.7f);
+
         RectTransform cursor = Get<RectTransform>("Cursor");
         cursor.gameObject.SetActive(false);
         float y = cursor.anchoredPosition.y;
@@ -57,7 +73,7 @@ public class EffectTests : LevelTest
         for (int i = 0; i < 4; i++) wheel.AddItem(Player.Find("Items/I" + i));
         Assert.Equal(new Vector3(0, -200 / 6f, 0), Player.Find("Wheel/I0").transform.localPosition);
         Assert.StartsWith("  I0", Show("Wheel").Split('\n').Last(l => l.StartsWith("  I")));
-        Assert.True(Player.Drag("Wheel/I0", -100, 0));
+        Assert.True(Player.Drag("Wheel/I0", -300, 0));
         Player.Wait(1);
         Assert.Equal(0, Player.Find("Wheel/I0").transform.localPosition.x, 1);
         Assert.True(Player.Drag("Wheel/I0", -800, 0));

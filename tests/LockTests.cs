@@ -53,8 +53,11 @@ public class LockTests : BagLevelTest
         GameDataManager.Gold = 10;
         string[][] plays = { new[] { "Sudoku", "011", "01" }, new[] { "Rotate", "011", "1" }, new[] { "Slider", "0", "0" },
             new[] { "Select", "01", "12" }, new[] { "Bell", "000", "102" }, new[] { "Move", "0", "0" }, new[] { "Sprite", "0", "0" },
-            new[] { "Self", "0", "0" }, new[] { "Other", "11", "01" }, new[] { "Text", "00", "0" }, new[] { "Chess", "0", "12" },
+            new[] { "Self", "0", "0" }, new[] { "Other", "1", "01" }, new[] { "Text", "00", "0" }, new[] { "Chess", "0", "12" },
             new[] { "Puzzle", "02", "0201" } };
+        Click("OpenOther");
+        Click("Other/T2");
+        Assert.Contains("T2 [sprite=On", Show("Other"));
         Play(plays);
         Reopen();
         foreach (string[] p in plays)
@@ -91,6 +94,9 @@ public class LockTests : BagLevelTest
         Assert.True(Active("Btn_Skip"));
         Click("Maze/T3", 0.3f);
         Assert.True(Saved("Maze") && Value("MazePos") == 1 && !Active("Btn_Skip"));
+        Click("OpenMaze2");
+        Click("Maze2/T3", 0.3f);
+        Assert.True(Saved("Maze2"));
         Assert.True(Player.Drag("Hanoi/C0/D0", 200, 0));
         Assert.True(Saved("Hanoi") && Active("Hanoi/C1/D0"));
 
@@ -133,11 +139,12 @@ public class LockTests : BagLevelTest
         Assert.True(Active("Ain/T0/A1") && !Active("Ain/T0/A0") && !Active("Ain/Lamp") && Saved("Ain"));
 
         Reopen();
-        foreach (string open in new[] { "Hanoi", "Maze", "Jig", "Rocker", "Slots", "Ain" })
+        foreach (string open in new[] { "Hanoi", "Maze", "Maze2", "Jig", "Rocker", "Slots", "Ain" })
             Click("Open" + open);
         Assert.False(Get<Image>("Hanoi/C1/D0").raycastTarget || Get<Image>("Rocker/Stick").raycastTarget);
         Assert.False(Get<Image>("Slots/T0").raycastTarget || Get<Image>("Ain/T0").raycastTarget || Active("Window_Chat/Mask"));
         Assert.Equal(new Vector2(50, 0), Get<RectTransform>("Maze/Ball").anchoredPosition);
+        Assert.Equal(new Vector2(50, 0), Get<RectTransform>("Maze2/Ball").anchoredPosition);
         Assert.Equal(new Vector2(100, 0), Get<RectTransform>("Jig/J0").anchoredPosition);
         Assert.Equal(1, Alpha("Jig/J0"));
     }

@@ -160,7 +160,7 @@ public class MissionShellTests : GameTest
         Player.Wait(1.5f);
         Assert.True(key.m_Icon.enabled);
         Assert.Equal(7, Show("Window_Bag").Split('\n').Count(l => l.Contains("BagItem(Clone)")));
-        Assert.Equal(ScrollRect.MovementType.Clamped, Get<ScrollRect>("Window_Bag/Scroll").movementType);
+        Assert.Equal(ScrollRect.MovementType.Elastic, Get<ScrollRect>("Window_Bag/Scroll").movementType);
         Assert.Equal(new[] { "M1Key", "M1Note", "M3GunPart", "M3Bullet", "M3Skeleton", "M2Chain", "M2Chain2" }, GameDataManager.m_BagData);
 
         ClickItem("M1Key");

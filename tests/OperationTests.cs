@@ -108,6 +108,9 @@ public class OperationTests : BagLevelTest
         Assert.Equal(0.5f, Alpha("Anim2"), 2);
         Click("Anim2", 1);
         Assert.True(Has("M4Gem1") && !Has("M4Redliquid") && Value("Anim2") == 0 && Alpha("Anim2") == 1);
+        Click("Anim2", 1);
+        Click("Anim2", 1);
+        Assert.Equal(2, Printed.Split("oneshot qiaodiban").Length - 1);
         Click("Anim3", 1);
         Assert.True(Has("M3Brush") && Value("Anim3") == 1);
         Click("Anim3", 1);
@@ -135,7 +138,7 @@ public class OperationTests : BagLevelTest
         Assert.True(!Has("M2Position4") && Value("Candle") == 1 && Alpha("Candle/Fire") == 1);
         Assert.Equal(new Vector2(0, 60), Get<RectTransform>("Candle/Fire").anchoredPosition);
         Click("Candle", 1);
-        Assert.True(Has("M2Position4") && Value("Candle") == 0);
+        Assert.True(Has("M2Position4") && Value("Candle") == 0 && Alpha("Candle/Fire") == 0);
         Assert.Equal(Vector2.zero, Get<RectTransform>("Candle/Fire").anchoredPosition);
         Click("Candle", 1.5f);
         Click("Head");

@@ -42,6 +42,11 @@ public class PuzzleTests : LevelTest
         Click("RockerBtn", 1.1f);
         Assert.Equal(1, Alpha("Rocker/B1/G"));
         Assert.False(Player.Click("Rocker/Up"));
+        string error = null;
+        Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) error = text; };
+        Assert.True(Player.Drag("Rocker/Stick", 60, -10));
+        Player.Wait(0.7f);
+        Assert.Null(error);
     }
 
     [Fact]

@@ -225,6 +225,10 @@ public class StartWindowTests : GameTest
         Assert.Contains("[url] " + AppConst.LikeUrl, Printed);
         Assert.NotNull(Player.Find("Window_Start(Clone)"));
         GameManager.Instance.StartMission(1);
+        WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).ShowSkipBtn(2, () => { });
+        Click("Btn_Skip");
+        Click("Btn_CWCancel");
+        Assert.Null(Player.Find("Window_Start(Clone)"));
         WindowManager.Instance.OpenWindow<Window_Aprise>(WindowName.Window_Aprise);
         Assert.Contains("Enjoyed the game?", Show("Window_Aprise"));
         Assert.Contains("Text \"Rate us\"", Show("Window_Aprise"));

@@ -13,8 +13,6 @@ namespace UnityEngine
         Object m_MainAsset;
         internal static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
-        public Object mainAsset { get { return m_MainAsset; } }
-
         public static AssetBundle LoadFromFile(string path)
         {
             if (Directory.Exists(path)) return new AssetBundle { m_Folder = Path.GetFullPath(path), name = Path.GetFileName(path.TrimEnd('/', '\\')) };
@@ -33,7 +31,7 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
         public Object LoadAsset(string name, Type type)
         {
-            Object asset = m_Folder == null ? null : Load(m_Folder, name, type);
+            Object asset = m_Folder == null ? (type.IsInstanceOfType(m_MainAsset) && m_MainAsset.name == name ? m_MainAsset : null) : Load(m_Folder, name, type);
             if (asset == null) Debug.LogError("The AssetBundle '" + this.name + "' can't load asset '" + name + "' of type " + type.Name);
             return asset;
         }
