@@ -201,21 +201,21 @@ public class LoopScrollView : MonoBehaviour,IPointerClickHandler, IPointerEnterH
         canvas = UIRoot.Instance.m_Canvas;
 
         Vector2 mMoveDownPt = new Vector2(0, mR);
+        Vector2 mMouseDown;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(this.transform as RectTransform, lastPosiotn, canvas.worldCamera, out mMouseDown);
+
+        Vector2 mMouseMove;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(this.transform as RectTransform, curPosition, canvas.worldCamera, out mMouseMove);
+
+        Vector2 pt = mMouseMove - mMouseDown;
+
+        if (mTouchOffsetAngle < 2 * Mathf.PI / mChildrenList.Count && mTouchOffsetAngle > -2 * Mathf.PI / mChildrenList.Count)
+        {
+            mTouchOffsetAngle = mTouchOffsetAngle - pt.x / (2 * Mathf.PI * mR);
+        }
+
         for (int i = 0; i < mChildrenList.Count; i++)
         {
-            Vector2 mMouseDown;
-            RectTransformUtility.ScreenPointToLocalPointInRectangle(this.transform as RectTransform, lastPosiotn, canvas.worldCamera, out mMouseDown);
-
-            Vector2 mMouseMove;
-            RectTransformUtility.ScreenPointToLocalPointInRectangle(this.transform as RectTransform, curPosition, canvas.worldCamera, out mMouseMove);
-
-            Vector2 pt = mMouseMove - mMouseDown;
-
-            if (i == 0 && mTouchOffsetAngle < 2 * Mathf.PI / mChildrenList.Count && mTouchOffsetAngle > -2 * Mathf.PI / mChildrenList.Count)
-            {
-                mTouchOffsetAngle = mTouchOffsetAngle - pt.x / (2 * Mathf.PI * mR);
-            }
-
             UpdatePositionByAngle(mChildrenList[i], -2 * Mathf.PI * i / mChildrenList.Count + mAngle + mTouchOffsetAngle);
         }
         UpdateZOrder();
