@@ -10,14 +10,14 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         internal string m_Folder;
-        Object m_MainAsset;
+        Object m_Manifest;
         internal static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
         public static AssetBundle LoadFromFile(string path)
         {
             if (Directory.Exists(path)) return new AssetBundle { m_Folder = Path.GetFullPath(path), name = Path.GetFileName(path.TrimEnd('/', '\\')) };
             if (File.Exists(path))
-                return new AssetBundle { m_MainAsset = new AssetBundleManifest { name = "AssetBundleManifest" }, name = Path.GetFileName(path) };
+                return new AssetBundle { m_Manifest = new AssetBundleManifest { name = "AssetBundleManifest" }, name = Path.GetFileName(path) };
             Debug.LogError("Unable to open archive file: " + path);
             return null;
         }
@@ -31,7 +31,7 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
         public Object LoadAsset(string name, Type type)
         {
-            Object asset = m_Folder == null ? (type.IsInstanceOfType(m_MainAsset) && m_MainAsset.name == name ? m_MainAsset : null) : Load(m_Folder, name, type);
+            Object asset = m_Folder == null ? (type.IsInstanceOfType(m_Manifest) && m_Manifest.name == name ? m_Manifest : null) : Load(m_Folder, name, type);
             if (asset == null) Debug.LogError("The AssetBundle '" + this.name + "' can't load asset '" + name + "' of type " + type.Name);
             return asset;
         }
