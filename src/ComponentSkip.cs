@@ -21,10 +21,10 @@ public class ComponentSkip : MonoBehaviour {
         {
             if (!m_Lock.m_LockOpend)
             {
-                WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).ShowSkipBtn(m_Num, new Action(() =>
+                WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).ShowSkipBtn(m_Num, () =>
                 {
                     m_Lock.LockOpen();
-                }));
+                });
             }
             else
             {
@@ -59,10 +59,10 @@ public class ComponentSkip : MonoBehaviour {
         }
         if (!m_Lock.m_LockOpend)
         {
-            WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).ShowSkipBtn(m_Num, new Action(() =>
+            WindowManager.Instance.GetWindow<Window_Common>(WindowName.Window_Common).ShowSkipBtn(m_Num, () =>
             {
                 m_Lock.LockOpen();
-            }));
+            });
         }
 
     }
