@@ -58,9 +58,9 @@ public class LockMazeBase : LockBase
 
         m_NowIndex = GameDataManager.GetMissionData(m_OpreationName + "Pos");
         m_ItemTrans = m_ItemImage.rectTransform;
-        int temp1 = m_NowIndex / m_ColDount;
-        int temp2 = m_NowIndex % m_ColDount;
-        m_ItemTrans.anchoredPosition = new Vector2(temp2 * m_OffsetDis.x, -temp1 * m_OffsetDis.y) + m_RegionPos;
+        int row = m_NowIndex / m_ColDount;
+        int col = m_NowIndex % m_ColDount;
+        m_ItemTrans.anchoredPosition = new Vector2(col * m_OffsetDis.x, -row * m_OffsetDis.y) + m_RegionPos;
 
         base.CloseInit();
     }
@@ -69,9 +69,9 @@ public class LockMazeBase : LockBase
     {
         if (m_NeedToSet)
             m_SetTrigger.raycastTarget = false;
-        int temp1 = m_FinishIndex / m_ColDount;
-        int temp2 = m_FinishIndex % m_ColDount;
-        m_ItemImage.rectTransform.anchoredPosition = new Vector2(temp2 * m_OffsetDis.x, -temp1 * m_OffsetDis.y) + m_RegionPos;
+        int row = m_FinishIndex / m_ColDount;
+        int col = m_FinishIndex % m_ColDount;
+        m_ItemImage.rectTransform.anchoredPosition = new Vector2(col * m_OffsetDis.x, -row * m_OffsetDis.y) + m_RegionPos;
         m_ItemImage.Visiable();
         base.OpenInit();
     }
@@ -80,8 +80,8 @@ public class LockMazeBase : LockBase
     {
         SoundManager.Instance.PlayEffect(SoundName.button);
 
-        int temp1 = m_NowIndex / m_ColDount;
-        int temp2 = m_NowIndex % m_ColDount;
+        int row = m_NowIndex / m_ColDount;
+        int col = m_NowIndex % m_ColDount;
 
         if (m_MazeInfos[m_NowIndex].m_CanMove[index] == false)
         {
@@ -90,24 +90,24 @@ public class LockMazeBase : LockBase
 
         if (index == 0)
         {
-            temp1--;
+            row--;
         }
         else if (index == 1)
         {
-            temp1++;
+            row++;
         }
         else if (index == 2)
         {
-            temp2--;
+            col--;
         }
         else if (index == 3)
         {
-            temp2++;
+            col++;
         }
 
-        m_NowIndex = temp1 * m_ColDount + temp2;
+        m_NowIndex = row * m_ColDount + col;
         m_ItemTrans.DOComplete();
-        m_ItemTrans.DOAnchorPos(new Vector2(temp2 * m_OffsetDis.x, -temp1 * m_OffsetDis.y) + m_RegionPos, 0.1f);
+        m_ItemTrans.DOAnchorPos(new Vector2(col * m_OffsetDis.x, -row * m_OffsetDis.y) + m_RegionPos, 0.1f);
 
         GameDataManager.SaveMissionData(m_OpreationName + "Pos", m_NowIndex.ToString());
 
