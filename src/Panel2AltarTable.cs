@@ -29,15 +29,15 @@ public class Panel2AltarTable : PanelBase
 
     public void ChargePosition()
     {
-        bool[] bools = new bool[3];
-        bools[0] = (m_ControlValue[0] == 2);
-        bools[1] = (m_ControlValue[1] == 3);
-        bools[2] = (m_ControlValue[2] == 1);
-        bool flag = bools[0] || bools[1] || bools[2];
-        bool flag2 = bools[0] && bools[1] && bools[2];
-        if (flag)
+        bool[] isRight = new bool[3];
+        isRight[0] = (m_ControlValue[0] == 2);
+        isRight[1] = (m_ControlValue[1] == 3);
+        isRight[2] = (m_ControlValue[2] == 1);
+        bool anyRight = isRight[0] || isRight[1] || isRight[2];
+        bool allRight = isRight[0] && isRight[1] && isRight[2];
+        if (anyRight)
         {
-            if (flag2)
+            if (allRight)
             {
                 GameDataManager.SaveOperationData("MixM2Position");
             }
