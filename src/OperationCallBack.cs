@@ -60,7 +60,7 @@ public class OperationCallBack : OperationBase, IPointerClickHandler
         SoundManager.Instance.PlayEffect(m_StartSound);
 
         // The callback fires only if both the trigger and its delegate are set.
-        if ((m_EventOtherAction != null))
+        if (m_EventOtherAction != null)
         {
             if (m_EventOtherAction.m_CallBackEvent != null)
             {
