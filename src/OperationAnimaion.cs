@@ -38,7 +38,7 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
 
         // A saved 1 means the interaction was done earlier, so the sequence jumps to its end state
         // to match.
-        if (this.m_Value == 1)
+        if (this.m_Value == OpenState.Open)
         {
             m_Tweener.Complete();
         }
@@ -187,7 +187,7 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
         }
         // Reversal undoes the trade at once, before the backwards animation: given items leave the
         // bag and taken items return.
-        if (this.m_Value == 1)
+        if (this.m_Value == OpenState.Open)
         {
             for (int i = 0; i < m_GetItemNames.Length; i++)
             {

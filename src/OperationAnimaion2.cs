@@ -29,7 +29,7 @@ public class OperationAnimaion2 : OperationAnimaion
             return;
         }
 
-        if (m_Value == 1)
+        if (m_Value == OpenState.Open)
         {
             // The lists swap roles here, taking back the items given before and returning the ones
             // removed.

@@ -53,7 +53,7 @@ public class OperationAnimation3 : OperationAnimaion
         // In state 1 the swap is reversed. Items listed in m_GetItemNames are deleted and items
         // listed in m_DeleteItemNames are given back. Within this method, m_Value is only ever
         // reset to 0.
-        if (m_Value == 1)
+        if (m_Value == OpenState.Open)
         {
             for (int i = 0; i < m_GetItemNames.Length; i++)
             {

@@ -46,7 +46,7 @@ public class OperationBase : MonoBehaviour
     /// </summary>
     public virtual void Init()
     {
-        if (m_Value == 1)
+        if (m_Value == OpenState.Open)
         {
             Complete();
         }

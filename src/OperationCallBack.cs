@@ -16,7 +16,7 @@ public class OperationCallBack : OperationBase, IPointerClickHandler
 
     public override void Init()
     {
-        if (m_Value == 1)
+        if (m_Value == OpenState.Open)
         {
             Complete();
         }

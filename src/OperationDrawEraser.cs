@@ -41,7 +41,7 @@ public class OperationDrawEraser : OperationBase, IPointerDownHandler, IPointerU
     public override void Init()
     {
         m_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-        if (m_Value == 1)
+        if (m_Value == OpenState.Open)
         {
             Complete();
         }

@@ -5,7 +5,7 @@ public class OperationGetSet : OperationBase, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-        if (m_Value == 1)
+        if (m_Value == OpenState.Open)
         {
             for (int i = 0; i < m_GetItemNames.Length; i++)
             {

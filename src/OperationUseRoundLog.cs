@@ -15,7 +15,7 @@ public class OperationUseRoundLog : OperationItem
     public override void Init()
     {
         base.Init();
-        if (m_Value == 1 && GameDataManager.GetOpreationData("Panel3Tramcar"))
+        if (m_Value == OpenState.Open && GameDataManager.GetOpreationData("Panel3Tramcar"))
         {
             m_RaycastTargetFlaseImage.raycastTarget = false;
             m_raycastTureImage.raycastTarget = true;
