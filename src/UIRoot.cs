@@ -133,7 +133,7 @@ public class UIRoot : MonoBehaviour
         ///屏幕适配
         CanvasScaler m_RootCanvasScaler = GetComponent<CanvasScaler>();
         float referenceRatio = m_RootCanvasScaler.referenceResolution.x / m_RootCanvasScaler.referenceResolution.y;
-        float realRatio = (float)Screen.width / (float)Screen.height;
+        float realRatio = (float)Screen.width / Screen.height;
 
         Debug.Log("屏幕宽度:" + Screen.width);
         Debug.Log("屏幕高度:" + Screen.height);
