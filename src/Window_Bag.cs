@@ -121,53 +121,53 @@ public class Window_Bag : WindowBase
 				{
 					Debug.Log("可以合并");
 					m_LastItemSelect = Item;
-					CSInfo CSInfo;
-					if (!GetCSInfo(out CSInfo))
+					CSInfo csInfo;
+					if (!GetCSInfo(out csInfo))
 					{
 						return;
 					}
-					if (string.IsNullOrEmpty(CSInfo.m_Part2Name))
+					if (string.IsNullOrEmpty(csInfo.m_Part2Name))
 					{
 						RemoveItem(m_SelectedItem);
 					}
 					else
 					{
-						BagItem item;
-						BagItem item2;
-						if (m_SelectedItem.m_Info.m_ItemName.Equals(CSInfo.m_Part1Name))
+						BagItem part1Item;
+						BagItem part2Item;
+						if (m_SelectedItem.m_Info.m_ItemName.Equals(csInfo.m_Part1Name))
 						{
-							item = m_SelectedItem;
-							item2 = m_LastItemSelect;
+							part1Item = m_SelectedItem;
+							part2Item = m_LastItemSelect;
 						}
 						else
 						{
-							item = m_LastItemSelect;
-							item2 = m_SelectedItem;
+							part1Item = m_LastItemSelect;
+							part2Item = m_SelectedItem;
 						}
-						if (CSInfo.m_Destroy1)
+						if (csInfo.m_Destroy1)
 						{
-							RemoveItem(item);
+							RemoveItem(part1Item);
 						}
-						if (CSInfo.m_Destroy2)
+						if (csInfo.m_Destroy2)
 						{
-							RemoveItem(item2);
+							RemoveItem(part2Item);
 						}
 					}
-					ItemInfo[] array = new ItemInfo[CSInfo.m_CombiName.Length];
-					for (int i = 0; i < array.Length; i++)
+					ItemInfo[] combiItemInfos = new ItemInfo[csInfo.m_CombiName.Length];
+					for (int i = 0; i < combiItemInfos.Length; i++)
 					{
-						array[i] = GameDataManager.GetItemInfo(CSInfo.m_CombiName[i]);
+						combiItemInfos[i] = GameDataManager.GetItemInfo(csInfo.m_CombiName[i]);
 					}
 					Sort();
-					BagItem item3 = GetItem(array[0]);
-					for (int j = 1; j < array.Length; j++)
+					BagItem firstItem = GetItem(combiItemInfos[0]);
+					for (int j = 1; j < combiItemInfos.Length; j++)
 					{
-						GetItem(array[j]);
+						GetItem(combiItemInfos[j]);
 					}
 					CloseBig();
 					m_LastItemSelect = null;
 					m_SelectedItem = null;
-					item3.UnSelect();
+					firstItem.UnSelect();
 					return;
 				}
 				OpenBig(info);
@@ -450,16 +450,16 @@ public class Window_Bag : WindowBase
 		return false;
 	}
 
-	private bool GetCSInfo(out CSInfo CSInfo)
+	private bool GetCSInfo(out CSInfo csInfo)
 	{
-		CSInfo = null;
+		csInfo = null;
 		if (m_SelectedItem.m_Info.m_ItemType == ItemType.Combi)
 		{
 			for (int i = 0; i < m_CombiInfos.Length; i++)
 			{
 				if ((m_CombiInfos[i].m_Part1Name.Equals(m_LastItemSelect.m_Info.m_ItemName) && m_CombiInfos[i].m_Part2Name.Equals(m_SelectedItem.m_Info.m_ItemName)) || (m_CombiInfos[i].m_Part2Name.Equals(m_LastItemSelect.m_Info.m_ItemName) && m_CombiInfos[i].m_Part1Name.Equals(m_SelectedItem.m_Info.m_ItemName)))
 				{
-					CSInfo = m_CombiInfos[i];
+					csInfo = m_CombiInfos[i];
 					break;
 				}
 			}
@@ -470,12 +470,12 @@ public class Window_Bag : WindowBase
 			{
 				if (m_SplitInfos[j].m_Part1Name.Equals(m_SelectedItem.m_Info.m_ItemName))
 				{
-					CSInfo = m_SplitInfos[j];
+					csInfo = m_SplitInfos[j];
 					break;
 				}
 			}
 		}
-		if (CSInfo != null)
+		if (csInfo != null)
 		{
 			return true;
 		}
@@ -493,53 +493,53 @@ public class Window_Bag : WindowBase
 		{
 			m_LastItemSelect = m_SelectedItem;
 		}
-		CSInfo CSInfo;
-		if (!GetCSInfo(out CSInfo))
+		CSInfo csInfo;
+		if (!GetCSInfo(out csInfo))
 		{
 			return;
 		}
-		if (string.IsNullOrEmpty(CSInfo.m_Part2Name))
+		if (string.IsNullOrEmpty(csInfo.m_Part2Name))
 		{
 			RemoveItem(m_SelectedItem);
 		}
 		else
 		{
-			BagItem item;
-			BagItem item2;
-			if (m_SelectedItem.m_Info.m_ItemName.Equals(CSInfo.m_Part1Name))
+			BagItem part1Item;
+			BagItem part2Item;
+			if (m_SelectedItem.m_Info.m_ItemName.Equals(csInfo.m_Part1Name))
 			{
-				item = m_SelectedItem;
-				item2 = m_LastItemSelect;
+				part1Item = m_SelectedItem;
+				part2Item = m_LastItemSelect;
 			}
 			else
 			{
-				item = m_LastItemSelect;
-				item2 = m_SelectedItem;
+				part1Item = m_LastItemSelect;
+				part2Item = m_SelectedItem;
 			}
-			if (CSInfo.m_Destroy1)
+			if (csInfo.m_Destroy1)
 			{
-				RemoveItem(item);
+				RemoveItem(part1Item);
 			}
-			if (CSInfo.m_Destroy2)
+			if (csInfo.m_Destroy2)
 			{
-				RemoveItem(item2);
+				RemoveItem(part2Item);
 			}
 		}
-		ItemInfo[] array = new ItemInfo[CSInfo.m_CombiName.Length];
-		for (int i = 0; i < array.Length; i++)
+		ItemInfo[] combiItemInfos = new ItemInfo[csInfo.m_CombiName.Length];
+		for (int i = 0; i < combiItemInfos.Length; i++)
 		{
-			array[i] = GameDataManager.GetItemInfo(CSInfo.m_CombiName[i]);
+			combiItemInfos[i] = GameDataManager.GetItemInfo(csInfo.m_CombiName[i]);
 		}
 		Sort();
-		BagItem item3 = GetItem(array[0]);
-		for (int j = 1; j < array.Length; j++)
+		BagItem firstItem = GetItem(combiItemInfos[0]);
+		for (int j = 1; j < combiItemInfos.Length; j++)
 		{
-			GetItem(array[j]);
+			GetItem(combiItemInfos[j]);
 		}
 		CloseBig();
 		m_LastItemSelect = null;
-		m_SelectedItem = item3;
-		item3.Select();
+		m_SelectedItem = firstItem;
+		firstItem.Select();
 	}
 
 	public void Btn_CloseBig()
