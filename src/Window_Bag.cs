@@ -206,9 +206,9 @@ public class Window_Bag : WindowBase
 		if (m_ItemCount > 6)
 		{
 			m_ScroolRect.movementType = ScrollRect.MovementType.Clamped;
-			int num = m_ItemSpacing * (m_ItemCount - 6);
+			int targetY = m_ItemSpacing * (m_ItemCount - 6);
 			m_VerticalTrans.DOKill();
-			m_VerticalTrans.DOAnchorPosY(num, 0.1f).OnComplete(delegate
+			m_VerticalTrans.DOAnchorPosY(targetY, 0.1f).OnComplete(delegate
 			{
 				m_ScroolRect.movementType = ScrollRect.MovementType.Elastic;
 			});
@@ -260,16 +260,16 @@ public class Window_Bag : WindowBase
 
 	public bool hasItemByName(string name)
 	{
-		bool flag = false;
+		bool hasItem = false;
 		for (int i = 0; i < m_ItemList.Count; i++)
 		{
 			if (m_ItemList[i].m_Info != null && m_ItemList[i].m_Info.m_ItemName.Equals(name))
 			{
-				flag = true;
+				hasItem = true;
 				break;
 			}
 		}
-		return flag;
+		return hasItem;
 	}
 
 	public void DeleteItem(string name)
@@ -332,12 +332,12 @@ public class Window_Bag : WindowBase
 
 	private BagItem AddItem()
 	{
-		Transform obj = (Instantiate(m_BagItemPrefab) as GameObject).transform;
-		obj.SetParent(m_VerticalTrans, false);
-		BagItem component = obj.GetComponent<BagItem>();
-		component.Init(this);
-		m_ItemList.Add(component);
-		return component;
+		Transform itemTrans = (Instantiate(m_BagItemPrefab) as GameObject).transform;
+		itemTrans.SetParent(m_VerticalTrans, false);
+		BagItem bagItem = itemTrans.GetComponent<BagItem>();
+		bagItem.Init(this);
+		m_ItemList.Add(bagItem);
+		return bagItem;
 	}
 
 	private void FloatingImage(BagItem Item)
@@ -374,9 +374,9 @@ public class Window_Bag : WindowBase
 		{
 			Item.gameObject.SetActive(false);
 			m_ScroolRect.movementType = ScrollRect.MovementType.Clamped;
-			int num = m_ItemSpacing * (m_ItemCount - 6);
+			int targetY = m_ItemSpacing * (m_ItemCount - 6);
 			m_VerticalTrans.DOKill();
-			m_VerticalTrans.DOAnchorPosY(num, 0.1f).OnComplete(delegate
+			m_VerticalTrans.DOAnchorPosY(targetY, 0.1f).OnComplete(delegate
 			{
 				m_ScroolRect.movementType = ScrollRect.MovementType.Elastic;
 			});
