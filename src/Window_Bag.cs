@@ -52,7 +52,7 @@ public class Window_Bag : WindowBase
 	{
 		base.Init(Name);
 		m_ItemSpacing = (int)((m_BagItemPrefab.transform as RectTransform).sizeDelta.y + m_VerticalTrans.GetComponent<VerticalLayoutGroup>().spacing);
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < ItemCount; i++)
 		{
 			AddItem();
 		}
@@ -203,10 +203,10 @@ public class Window_Bag : WindowBase
 		}
 		bagItem.Refresh(Info);
 		Sort();
-		if (m_ItemCount > 6)
+		if (m_ItemCount > ItemCount)
 		{
 			m_ScroolRect.movementType = ScrollRect.MovementType.Clamped;
-			int targetY = m_ItemSpacing * (m_ItemCount - 6);
+			int targetY = m_ItemSpacing * (m_ItemCount - ItemCount);
 			m_VerticalTrans.DOKill();
 			m_VerticalTrans.DOAnchorPosY(targetY, 0.1f).OnComplete(delegate
 			{
@@ -370,11 +370,11 @@ public class Window_Bag : WindowBase
 		GameDataManager.SaveUseBagData(Item.m_Info.m_ItemName);
 		m_ItemCount--;
 		Item.Clear();
-		if (m_ItemCount >= 6)
+		if (m_ItemCount >= ItemCount)
 		{
 			Item.gameObject.SetActive(false);
 			m_ScroolRect.movementType = ScrollRect.MovementType.Clamped;
-			int targetY = m_ItemSpacing * (m_ItemCount - 6);
+			int targetY = m_ItemSpacing * (m_ItemCount - ItemCount);
 			m_VerticalTrans.DOKill();
 			m_VerticalTrans.DOAnchorPosY(targetY, 0.1f).OnComplete(delegate
 			{
