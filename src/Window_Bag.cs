@@ -388,7 +388,7 @@ public class Window_Bag : WindowBase
 		if (m_CSIcon.enabled)
 		{
 			m_CSIcon.sprite = null;
-			m_CSIcon.enabled = (m_CSBg.enabled = false);
+			m_CSIcon.enabled = m_CSBg.enabled = false;
 		}
 		MissionManager.Instance.OpenBagPop(info.m_ItemName);
 	}
@@ -408,7 +408,7 @@ public class Window_Bag : WindowBase
 		m_CSIcon.sprite = Info.m_BigSprite;
 		m_CSIcon.Visiable();
 		m_CSIcon.SetNativeSize();
-		m_CSIcon.enabled = (m_CSBg.enabled = true);
+		m_CSIcon.enabled = m_CSBg.enabled = true;
 		if (AdManager.Instance.IsBannerAdReady())
 		{
 			AdManager.Instance.ShowBottomBanner();
@@ -428,7 +428,7 @@ public class Window_Bag : WindowBase
 		m_LastItemSelect = null;
 		m_SelectedItem = null;
 		m_CSIcon.sprite = null;
-		m_CSIcon.enabled = (m_CSBg.enabled = false);
+		m_CSIcon.enabled = m_CSBg.enabled = false;
 
 		BottomBanner.getInstance.HiddenBanner();
 		AdManager.Instance.HiddenBottomBanner();
