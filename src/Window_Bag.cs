@@ -241,7 +241,7 @@ public class Window_Bag : WindowBase
 
 	public bool IsSelect(string name)
 	{
-		if ((bool)m_SelectedItem && m_SelectedItem.m_Info.m_ItemName.Equals(name))
+		if (m_SelectedItem && m_SelectedItem.m_Info.m_ItemName.Equals(name))
 		{
 			return true;
 		}
@@ -316,7 +316,7 @@ public class Window_Bag : WindowBase
 	public void Clear()
 	{
 		CloseBig();
-		if ((bool)m_SelectedItem)
+		if (m_SelectedItem)
 		{
 			m_SelectedItem.UnSelect();
 		}
@@ -395,7 +395,7 @@ public class Window_Bag : WindowBase
 
 	public void CloseBagPop(string ItemName)
 	{
-		if ((bool)m_SelectedItem && ItemName.Equals(m_SelectedItem.m_Info.m_ItemName))
+		if (m_SelectedItem && ItemName.Equals(m_SelectedItem.m_Info.m_ItemName))
 		{
 			m_SelectedItem.UnSelect();
 			m_SelectedItem = null;
@@ -421,7 +421,7 @@ public class Window_Bag : WindowBase
 
 	private void CloseBig()
 	{
-		if ((bool)m_SelectedItem)
+		if (m_SelectedItem)
 		{
 			m_SelectedItem.UnSelect();
 		}
