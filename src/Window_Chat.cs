@@ -80,20 +80,17 @@ public class Window_Chat : WindowBase
 			}
 			return false;
 		}
-		string[] array;
-		bool num = GameDataManager.m_ChatParagraphDic.TryGetValue(ParagraphId, out array);
-		if (!num)
+		string[] chatTextsId;
+		bool isFound = GameDataManager.m_ChatParagraphDic.TryGetValue(ParagraphId, out chatTextsId);
+		if (!isFound)
 		{
 			Debug.LogWarning("没有对应的聊天内容");
-		}
-		if (!num)
-		{
 			return false;
 		}
 		Window_Chat window_Chat = WindowManager.Instance.OpenWindow<Window_Chat>(WindowName.Window_Chat);
 		window_Chat.m_MaskImage.sprite = window_Chat.m_DefaultMaskSprite;
 		window_Chat.m_MaskImage.color = new Color(0f, 0f, 0f, 0.4f);
-		window_Chat.StartChat(ParagraphId, array, isSave);
+		window_Chat.StartChat(ParagraphId, chatTextsId, isSave);
 		((Component)window_Chat.m_ContentBg).gameObject.transform.localPosition = new Vector3(-64f, -213.1f, 0f);
 		window_Chat.m_Content.rectTransform.sizeDelta = new Vector2(1006.3f, 214f);
 		window_Chat.m_ImageMask.Visiable();
@@ -116,16 +113,16 @@ public class Window_Chat : WindowBase
 		{
 			return false;
 		}
-		string[] array;
-		bool num = GameDataManager.m_ChatParagraphDic.TryGetValue(ParagraphId, out array);
-		if (!num)
+		string[] chatTextsId;
+		bool isFound = GameDataManager.m_ChatParagraphDic.TryGetValue(ParagraphId, out chatTextsId);
+		if (!isFound)
 		{
 			return false;
 		}
 		Window_Chat window_Chat = WindowManager.Instance.OpenWindow<Window_Chat>(WindowName.Window_Chat);
 		window_Chat.m_MaskImage.sprite = window_Chat.m_DefaultMaskSprite;
 		window_Chat.m_MaskImage.color = new Color(0f, 0f, 0f, 0.4f);
-		window_Chat.StartChat(ParagraphId, array, IsSave);
+		window_Chat.StartChat(ParagraphId, chatTextsId, IsSave);
 		return true;
 	}
 
@@ -135,16 +132,16 @@ public class Window_Chat : WindowBase
 		{
 			return false;
 		}
-		string[] array;
-		bool num = GameDataManager.m_ChatParagraphDic.TryGetValue(ParagraphId, out array);
-		if (!num)
+		string[] chatTextsId;
+		bool isFound = GameDataManager.m_ChatParagraphDic.TryGetValue(ParagraphId, out chatTextsId);
+		if (!isFound)
 		{
 			return false;
 		}
 		Window_Chat window_Chat = WindowManager.Instance.OpenWindow<Window_Chat>(WindowName.Window_Chat);
 		window_Chat.m_MaskImage.sprite = BgSprite;
 		window_Chat.m_MaskImage.color = Color.white;
-		window_Chat.StartChat(ParagraphId, array, IsSave);
+		window_Chat.StartChat(ParagraphId, chatTextsId, IsSave);
 		return true;
 	}
 
