@@ -91,7 +91,7 @@ public class Window_Chat : WindowBase
 		window_Chat.m_MaskImage.sprite = window_Chat.m_DefaultMaskSprite;
 		window_Chat.m_MaskImage.color = new Color(0f, 0f, 0f, 0.4f);
 		window_Chat.StartChat(ParagraphId, chatTextsId, isSave);
-		((Component)window_Chat.m_ContentBg).gameObject.transform.localPosition = new Vector3(-64f, -213.1f, 0f);
+		window_Chat.m_ContentBg.gameObject.transform.localPosition = new Vector3(-64f, -213.1f, 0f);
 		window_Chat.m_Content.rectTransform.sizeDelta = new Vector2(1006.3f, 214f);
 		window_Chat.m_ImageMask.Visiable();
 		window_Chat.m_Mask.enabled = true;
@@ -101,7 +101,7 @@ public class Window_Chat : WindowBase
 	public static void SetCenter()
 	{
 		Window_Chat window_Chat = WindowManager.Instance.OpenWindow<Window_Chat>(WindowName.Window_Chat);
-		((Component)window_Chat.m_ContentBg).gameObject.transform.localPosition = new Vector3(0f, -213.1f, 0f);
+		window_Chat.m_ContentBg.gameObject.transform.localPosition = new Vector3(0f, -213.1f, 0f);
 		window_Chat.m_Content.rectTransform.sizeDelta = new Vector2(1400f, 214f);
 		window_Chat.m_ImageMask.InVisiable();
 		window_Chat.m_Mask.enabled = false;
@@ -153,7 +153,7 @@ public class Window_Chat : WindowBase
 		}
 		else
 		{
-			m_FinishedCallBack = (Action)Delegate.Combine(m_FinishedCallBack, FinishedCallBack);
+			m_FinishedCallBack += FinishedCallBack;
 		}
 	}
 
@@ -165,7 +165,7 @@ public class Window_Chat : WindowBase
 		}
 		else
 		{
-			m_ChatFinishedCallBack = (Action)Delegate.Combine(m_ChatFinishedCallBack, ChatFinishedCallBack);
+			m_ChatFinishedCallBack += ChatFinishedCallBack;
 		}
 	}
 
@@ -230,7 +230,7 @@ public class Window_Chat : WindowBase
 		}
 		m_ChImages[num].color = Color.white;
 		m_ContentText.text = string.Empty;
-		m_ContentText.DOText(text2, m_PerWordSpeed * (float)text2.Length).OnComplete(delegate
+		m_ContentText.DOText(text2, m_PerWordSpeed * text2.Length).OnComplete(delegate
 		{
 			m_IsTypeWord = false;
 		});
