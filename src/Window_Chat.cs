@@ -186,14 +186,14 @@ public class Window_Chat : WindowBase
 			Close();
 			return;
 		}
-		int num = GameDataManager.m_ChatManDic[m_TextsId[m_NowIndex]];
-		num -= 4001;
+		int chIndex = GameDataManager.m_ChatManDic[m_TextsId[m_NowIndex]];
+		chIndex -= 4001;
 		m_ChNames[0] = LanguageManager.Instance.GetText("4001");
 		m_ChNames[1] = LanguageManager.Instance.GetText("4002");
-		string text = m_ChNames[num];
-		string text2 = LanguageManager.Instance.GetText(m_TextsId[m_NowIndex]);
-		int num2 = int.Parse(m_ParagraphId);
-		if (num2 > 5008 && num2 != 5023 && num2 != 5025 && num2 != 5024 && num2 != 5031 && num2 != 5032)
+		string chName = m_ChNames[chIndex];
+		string chatText = LanguageManager.Instance.GetText(m_TextsId[m_NowIndex]);
+		int paragraphNum = int.Parse(m_ParagraphId);
+		if (paragraphNum > 5008 && paragraphNum != 5023 && paragraphNum != 5025 && paragraphNum != 5024 && paragraphNum != 5031 && paragraphNum != 5032)
 		{
 			m_ChImages[0].sprite = m_ChSprites[1];
 			m_ChImages[0].SetNativeSize();
@@ -203,34 +203,34 @@ public class Window_Chat : WindowBase
 			m_ChImages[0].sprite = m_ChSprites[0];
 			m_ChImages[0].SetNativeSize();
 		}
-		if (num == 0)
+		if (chIndex == 0)
 		{
-			float a = m_ChImages[num + 1].color.a;
-			if (!(a >= -1E-45f && a <= 1.401298E-45f))
+			float alpha = m_ChImages[chIndex + 1].color.a;
+			if (!(alpha >= -float.Epsilon && alpha <= float.Epsilon))
 			{
-				m_ChImages[num + 1].color = Color.grey;
+				m_ChImages[chIndex + 1].color = Color.grey;
 			}
-			m_ChNameTexts[num + 1].text = string.Empty;
-			m_ChNameBgTrans[num + 1].DOSizeDelta(new Vector2(0f, 62f), 0.25f);
+			m_ChNameTexts[chIndex + 1].text = string.Empty;
+			m_ChNameBgTrans[chIndex + 1].DOSizeDelta(new Vector2(0f, 62f), 0.25f);
 		}
-		else if (num == 1)
+		else if (chIndex == 1)
 		{
-			float a2 = m_ChImages[num - 1].color.a;
-			if (!(a2 >= -1E-45f && a2 <= 1.401298E-45f))
+			float alpha = m_ChImages[chIndex - 1].color.a;
+			if (!(alpha >= -float.Epsilon && alpha <= float.Epsilon))
 			{
-				m_ChImages[num - 1].color = Color.grey;
+				m_ChImages[chIndex - 1].color = Color.grey;
 			}
-			m_ChNameTexts[num - 1].text = string.Empty;
-			m_ChNameBgTrans[num - 1].DOSizeDelta(new Vector2(0f, 62f), 0.25f);
+			m_ChNameTexts[chIndex - 1].text = string.Empty;
+			m_ChNameBgTrans[chIndex - 1].DOSizeDelta(new Vector2(0f, 62f), 0.25f);
 		}
-		if (m_ChNameTexts[num].text != m_ChNames[num])
+		if (m_ChNameTexts[chIndex].text != m_ChNames[chIndex])
 		{
-			m_ChNameTexts[num].text = m_ChNames[num];
-			m_ChNameBgTrans[num].DOSizeDelta(new Vector2(m_ChNameTexts[num].preferredWidth + 60f, m_ChNameBgTrans[num].sizeDelta.y), 0.25f);
+			m_ChNameTexts[chIndex].text = m_ChNames[chIndex];
+			m_ChNameBgTrans[chIndex].DOSizeDelta(new Vector2(m_ChNameTexts[chIndex].preferredWidth + 60f, m_ChNameBgTrans[chIndex].sizeDelta.y), 0.25f);
 		}
-		m_ChImages[num].color = Color.white;
+		m_ChImages[chIndex].color = Color.white;
 		m_ContentText.text = string.Empty;
-		m_ContentText.DOText(text2, m_PerWordSpeed * text2.Length).OnComplete(delegate
+		m_ContentText.DOText(chatText, m_PerWordSpeed * chatText.Length).OnComplete(delegate
 		{
 			m_IsTypeWord = false;
 		});
