@@ -256,10 +256,8 @@ public class Window_Chat : WindowBase
 		{
 			m_ChImages[i].color = Color.clear;
 		}
-		Text contentText = m_ContentText;
-		string text = (m_ChNameTexts[1].text = (m_ChNameTexts[0].text = string.Empty));
-		contentText.text = text;
-		m_ChNameBgTrans[1].sizeDelta = (m_ChNameBgTrans[0].sizeDelta = new Vector2(0f, m_ChNameBgTrans[1].sizeDelta.y));
+		m_ContentText.text = m_ChNameTexts[1].text = m_ChNameTexts[0].text = string.Empty;
+		m_ChNameBgTrans[1].sizeDelta = m_ChNameBgTrans[0].sizeDelta = new Vector2(0f, m_ChNameBgTrans[1].sizeDelta.y);
 		for (int j = 0; j < m_ChNameBgTrans.Length; j++)
 		{
 			m_ChNameBgTrans[j].DOKill();
