@@ -86,20 +86,20 @@ public class Window_Start : WindowBase
         m_MissionImage.sprite = m_MissionSprites[index];
         m_LevelImage.sprite = m_LevelSprites[index];
 
-        int index2 = 0;
+        int missionNum = 0;
         if (m_SelectIndex == 0)
         {
-            index2 = 1;
+            missionNum = 1;
         }
         else if (m_SelectIndex == 1)
         {
-            index2 = 2;
+            missionNum = 2;
         }
         else if (m_SelectIndex == 2)
         {
-            index2 = 3;
+            missionNum = 3;
         }
-        if (GameDataManager.GetSetttingData("Mission" + index2, false))
+        if (GameDataManager.GetSetttingData("Mission" + missionNum, false))
         {
             m_MissionLock.gameObject.SetActive(false);
             this.enabled = false;
