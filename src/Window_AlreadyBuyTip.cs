@@ -184,7 +184,7 @@ public class Window_AlreadyBuyTip : WindowBase
                     }
                     else
                     {
-                        Extension.InVisiable(m_MaskImage);
+                        m_MaskImage.InVisiable();
                         WindowManager.Instance.OpenWindow<Window_Tips>(WindowName.Window_Tips);
                     }
                 }
