@@ -131,7 +131,7 @@ public class M3ShootScript : OperationBase
 
     public void SkipComplete()
     {
-        m_Value = 1;
+        m_Value = OpenState.Open;
         Complete();
 
 
@@ -147,7 +147,7 @@ public class M3ShootScript : OperationBase
 
         if (shootTime >= 3)
         {
-            m_Value = 1;
+            m_Value = OpenState.Open;
             Complete();
 
 

@@ -164,7 +164,7 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
             {
                 bag.DeleteItem(m_DeleteItemNames[i]);
             }
-            this.m_Value = 1;
+            this.m_Value = OpenState.Open;
         }
 
     }

@@ -55,7 +55,7 @@ public class OperationCallBack : OperationBase, IPointerClickHandler
             bag.DeleteItem(m_DeleteItemNames[i]);
         }
 
-        m_Value = 1;
+        m_Value = OpenState.Open;
 
         SoundManager.Instance.PlayEffect(m_StartSound);
 

@@ -107,7 +107,7 @@ public class OperationDrawEraser : OperationBase, IPointerDownHandler, IPointerU
             {
                 m_Bag.DeleteItem(m_DeleteItemNames[i]);
             }
-            m_Value = 1;
+            m_Value = OpenState.Open;
             CompleteTween();
         }
 

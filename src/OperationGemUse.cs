@@ -72,7 +72,7 @@ public class OperationGemUse : OperationBase, IPointerClickHandler
             }
         }
 
-        m_Value = 1;
+        m_Value = OpenState.Open;
 
         CompleteTween();
     }

@@ -38,7 +38,7 @@ public class OperationGetSet : OperationBase, IPointerClickHandler
                 bag.DeleteItem(m_DeleteItemNames[j]);
             }
 
-            m_Value = 1;
+            m_Value = OpenState.Open;
             CompleteTween();
 
 

@@ -23,6 +23,6 @@ public class OperationItem : OperationBase,IPointerClickHandler
             bag.DeleteItem(m_DeleteItemNames[i]);
         }
         CompleteTween();
-        m_Value = 1;
+        m_Value = OpenState.Open;
     }
 }

@@ -64,7 +64,7 @@ public class OperationItem2 : OperationBase, IPointerClickHandler
             bag.DeleteItem(m_DeleteItemNames[i]);
         }
 
-        m_Value = 1;
+        m_Value = OpenState.Open;
 
         this.CompleteTween();
     }

@@ -64,7 +64,7 @@ public class OperationUseChain : OperationItem
             window.DeleteItem(m_DeleteItemNames[i]);
         }
 
-        m_Value = 1;
+        m_Value = OpenState.Open;
 
         Complete();
         Complete2();

@@ -23,7 +23,7 @@ public class UseM2RedCandle : OperationBase ,IPointerClickHandler {
     {
         base.Init();
         GenerateSequence();
-        if (m_Value == 1)
+        if (m_Value == OpenState.Open)
         {
             m_Tweener.Complete();
         }
@@ -74,7 +74,7 @@ public class UseM2RedCandle : OperationBase ,IPointerClickHandler {
             return;
         }
 
-        if (m_Value == 1)
+        if (m_Value == OpenState.Open)
         {
             for (int i = 0; i < m_GetItemNames.Length; i++)
             {
@@ -104,7 +104,7 @@ public class UseM2RedCandle : OperationBase ,IPointerClickHandler {
                 bag.DeleteItem(m_DeleteItemNames[i]);
             }
 
-            m_Value = 1;
+            m_Value = OpenState.Open;
             m_Tweener.PlayForward();
         }
     }
