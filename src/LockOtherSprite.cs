@@ -47,7 +47,7 @@ public class LockOtherSprite : LockBase
         {
             m_OhterImage[touchIndex].sprite = m_Sprites[0];
         }
-        m_TouchCount[touchIndex] = m_TouchCount[touchIndex] += 1;
+        m_TouchCount[touchIndex] += 1;
 
         if (m_MyKey.Length >= m_Key.Length)
         {
