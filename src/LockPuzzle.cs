@@ -60,7 +60,7 @@ public class LockPuzzle : LockBase
         m_selectImage = null;
 
         /*判断是否拼图成功*/
-        bool windowView = true;
+        bool isSolved = true;
 
         for (int i = 0; i < m_Triggers.Length; i++)
         {
@@ -74,13 +74,13 @@ public class LockPuzzle : LockBase
 
             if (info.m_Pos.x != curPosx || info.m_Pos.y != curPosY)
             {
-                windowView = false;
+                isSolved = false;
                 break;
             }
         }
 
 
-        if (windowView)
+        if (isSolved)
         {
             Debug.Log("拼图成功");
             this.LockOpen();

@@ -36,7 +36,7 @@ public class LockSliderText : LockBase
         SoundManager.Instance.PlayEffect(SoundName.button);
         m_MyKey[index] = (m_MyKey[index] + 1) % m_MaxKey;
 
-        Tweener mack = m_ContentTrans[index].DOAnchorPosY(m_ItemSpace * m_MyKey[index], 0.1f);
+        Tweener moveTween = m_ContentTrans[index].DOAnchorPosY(m_ItemSpace * m_MyKey[index], 0.1f);
 
         for (int i = 0; i < m_Key.Length; i++)
         {
@@ -46,7 +46,7 @@ public class LockSliderText : LockBase
             }
         }
 
-        mack.OnComplete(LockOpen);
+        moveTween.OnComplete(LockOpen);
 
     }
 }
