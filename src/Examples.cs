@@ -200,7 +200,6 @@ public class LoopScrollView : MonoBehaviour,IPointerClickHandler, IPointerEnterH
     {
         canvas = UIRoot.Instance.m_Canvas;
 
-        Vector2 mMoveDownPt = new Vector2(0, mR);
         Vector2 mMouseDown;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(this.transform as RectTransform, lastPosiotn, canvas.worldCamera, out mMouseDown);
 

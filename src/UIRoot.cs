@@ -149,7 +149,6 @@ public class UIRoot : MonoBehaviour
         else
         {
             m_RootCanvasScaler.matchWidthOrHeight = 1;
-            float width = Screen.width / 1136f;
             float height = Screen.height / 640f;
             float scale = Screen.width / (1136 * height);
             m_FullScreenScale = new Vector3(scale, scale, 1);
