@@ -4,7 +4,6 @@
  * coroutine polls every frame until that flag is set. Disabling hides the button while the lock is
  * still closed, and an already-open lock disables the component instead.
  */
-using System;
 using System.Collections;
 using UnityEngine;
 
