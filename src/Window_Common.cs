@@ -134,7 +134,7 @@ public class Window_Common : WindowBase
 
     public void RefreshName(MissionBase Mission)
     {
-        m_MissionNameID = ((MissionName)((int)Mission.m_MissionName + 121)).ToString();
+        m_MissionNameID = ((int)Mission.m_MissionName + 121).ToString();
         RefreshLanguageText();
     }
 
