@@ -252,9 +252,9 @@ public class Window_Start : WindowBase
     public void Btn_OpenConsolo() {
         GameObject go = GameObject.Find("Debug");
         if (go != null) {
-            LogToScreen ltsssss = go.GetComponent<LogToScreen>();
-            if (ltsssss != null) {
-                ltsssss.m_DrawWindow = true;
+            LogToScreen logToScreen = go.GetComponent<LogToScreen>();
+            if (logToScreen != null) {
+                logToScreen.m_DrawWindow = true;
             }
         }
     }
