@@ -192,8 +192,8 @@ public class AdManager : MonoBehaviour
     public void ShowBottomBanner()
     {
         
-        bool Language = (Application.systemLanguage == SystemLanguage.ChineseSimplified);
-        if (Language)// 如果手机语言是简体中文
+        bool isChinese = (Application.systemLanguage == SystemLanguage.ChineseSimplified);
+        if (isChinese)// 如果手机语言是简体中文
         {
             if (GDTAdsMgr.Instance.IsBannerLoadReady())
             {
@@ -257,8 +257,8 @@ public class AdManager : MonoBehaviour
     {
 
         
-        bool Language = (Application.systemLanguage == SystemLanguage.ChineseSimplified);
-        if (Language)// 如果手机语言是简体中文
+        bool isChinese = (Application.systemLanguage == SystemLanguage.ChineseSimplified);
+        if (isChinese)// 如果手机语言是简体中文
         {
             if (GDTAdsMgr.Instance.IsCubeAdLoadReady())
             {
@@ -297,8 +297,8 @@ public class AdManager : MonoBehaviour
     {
         Debug.Log("-----------显示插页广告-------------");
 
-        bool Language = (Application.systemLanguage == SystemLanguage.ChineseSimplified);
-        if (Language)// 如果手机语言是简体中文
+        bool isChinese = (Application.systemLanguage == SystemLanguage.ChineseSimplified);
+        if (isChinese)// 如果手机语言是简体中文
         {
             if (GDTAdsMgr.Instance.IsInterstitialLoadReady())
             {
@@ -371,8 +371,8 @@ public class AdManager : MonoBehaviour
     {
         handleFinished = Finished;
         handleFailed = null;
-        bool Language = (Application.systemLanguage == SystemLanguage.ChineseSimplified);
-        if (Language)// 如果手机语言是简体中文
+        bool isChinese = (Application.systemLanguage == SystemLanguage.ChineseSimplified);
+        if (isChinese)// 如果手机语言是简体中文
         {
             if (Advertisement.IsReady(AppConst.UnityRewardPlaceId))
             {
